@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using Animator = com.dornetro.unityLibraries.L2.Animator;
 
 public class AddCharacterGirlController : L2_MonoBehaviour

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
+using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 
 public class AssetBundleLoadSceneScript : MonoBehaviour {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 public class AttendantCatController : MonoBehaviour
 {

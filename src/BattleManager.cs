@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using Animator = com.dornetro.unityLibraries.L2.Animator;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 

@@ -1,9 +1,9 @@
 using UnityEngine;
-using com.dornetro.unityLibraries.L2.LGS;
+using static com.dornetro.unityLibraries.L2.LGS;
 using System;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using System.Collections.Generic;
-using com.dornetro.unityLibraries.L2.Unity5;
+using static com.dornetro.unityLibraries.L2.Unity5;
 using L2 = com.dornetro.unityLibraries.L2;
 using LGS = com.dornetro.unityLibraries.L2.LGS;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Bonus button whose light fades in and out over two seconds each way.

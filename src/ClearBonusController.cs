@@ -1,4 +1,4 @@
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using UnityEngine;
 
 /// <summary>

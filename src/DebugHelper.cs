@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 using Time = com.dornetro.unityLibraries.L2.LGS.Time;
 

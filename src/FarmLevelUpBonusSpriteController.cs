@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Level-up reward popup showing a gold or medal amount; it closes on a tap and then calls the

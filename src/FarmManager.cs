@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using LGS = com.dornetro.unityLibraries.L2.LGS;
 
 public class FarmManager : L2_MonoBehaviour {
@@ -187,7 +187,7 @@ public class FarmManager : L2_MonoBehaviour {
 		AddWaitTask ("TrainCheck_wait", 5, delegate() {}, delegate (){
 			TrainCheck ();
 		});
-		if (Layout_Farm.trainController.moveStatus != TrainController.MoveStatus.Stop) {
+		if (Layout_Farm.trainController.moveStatus != TrainController.MoveStatus.Absence) {
 			return;
 		}
 		// The train may return 300 seconds after the saved restart time; Reset applies the same

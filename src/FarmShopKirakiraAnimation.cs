@@ -28,7 +28,7 @@ public class FarmShopKirakiraAnimation : L2_MonoBehaviour
 		{
 			this.SetAnimation();
 		});
-		base.AddAnimationTask("Animation1", 1f, waitNextTime, 0f, 0f, UnityEngine.Random.Range(0.8f, 1.5f), new Func<float, float, float>(com.dornetro.unityLibraries.L2.Easing.QuinticJump), null, null, new Action<float>(delegate(float r)
+		base.AddAnimationTask("Animation1", 1f, waitNextTime, 0f, 0f, UnityEngine.Random.Range(0.8f, 1.5f), new Func<float, float, float, float, float>(com.dornetro.unityLibraries.L2.Easing.QuinticJump), null, null, new Action<float>(delegate(float r)
 		{
 			this.TF.localScale = new Vector3(r, r, r);
 		}), onComplete);

@@ -1,5 +1,5 @@
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using System;
 using UnityEngine;
 
@@ -21,7 +21,7 @@ public class FarmShopTargetAnimation : L2_MonoBehaviour
 
 	private void SetAnimation()
 	{
-		base.AddAnimationTask("Animation1", 1f, 0f, 0f, -55f, -20f, new Func<float, float, float>(Easing.QuinticJump), null, null, new Action<float>(delegate(float r)
+		base.AddAnimationTask("Animation1", 1f, 0f, 0f, -55f, -20f, new Func<float, float, float, float, float>(Easing.QuinticJump), null, null, new Action<float>(delegate(float r)
 		{
 			this.TF.localPosition = new Vector3(-80f, r, 0f);
 		}), new Action(delegate

@@ -1,6 +1,6 @@
 using UnityEngine;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using System;
 using System.Collections.Generic;
 
@@ -204,7 +204,7 @@ public class FlyingCoinController : MonoBehaviour {
 	/// </summary>
 	/// <param name="coinCount">Coin count.</param>
 	/// <param name="getGold">Get gold.</param>
-	public void SetNewCoinsWithCoinGroupId(int coinCount, long getGold, Vector3 setStartPosition, bool antiFirstWait){
+	public void SetNewCoinsWithCoinGroupId(int coinCount, long getGold, Vector3 setStartPosition, bool antiFirstWait = false){
 
 		// 通貨を再生成しようぜ
 		GlobalLayoutController.antiUpdateHeaderData = true;

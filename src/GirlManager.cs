@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.dornetro.unityLibraries.L2.Data;
-using solmeVio.Air;
+using static com.dornetro.unityLibraries.L2.Data;
 
 public class GirlManager : MonoBehaviour {
 	public static Dictionary<int, GirlController> girlController;

@@ -198,7 +198,7 @@ public partial class GirlSetting
     /**
      * 実際の値に計算したGirlSetting.RealGirlData的實例を取得
      */
-    public static GirlSetting.RealGirlData GetRealGirlData(string girlId, int limitOverLevel, int level ,bool leaderFlag = false)
+    public static GirlSetting.RealGirlData GetRealGirlData(string girlId, int limitOverLevel = 0, int level = 1 ,bool leaderFlag = false)
     {
 		//データが無いときはプラクティス子を返す
 		if(!IsExistGirlData (girlId))

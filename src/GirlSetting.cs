@@ -42,45 +42,26 @@ public partial class GirlSetting
 	};
 
 	/// <summary>
-	/// This table and the two absence-item tables below share the same nine string ids. Add or
-	/// remove an id in all three together. Values are in seconds: 14400 is 4 hours.
+	/// This table and the two absence-item tables below are keyed by the absence-time rank of a
+	/// character (C, B, A, S; EX characters read "S"). Add or remove a rank in all three together.
+	/// Values are in seconds: 14400 is 4 hours.
 	/// </summary>
 	private static Dictionary<string, int> absenceTimeSecondSetting = new Dictionary<string, int>
 	{
 		{
-			"1",
+			"C",
 			14400
 		},
 		{
-			"2",
-			14400
-		},
-		{
-			"3",
+			"B",
 			26400
 		},
 		{
-			"9",
+			"A",
 			115200
 		},
 		{
-			"10",
-			136800
-		},
-		{
-			"14",
-			136800
-		},
-		{
-			"28",
-			244800
-		},
-		{
-			"29",
-			244800
-		},
-		{
-			"37",
+			"S",
 			255600
 		}
 	};
@@ -88,39 +69,19 @@ public partial class GirlSetting
 	private static Dictionary<string, float> absenceItemAt1MinutesSetting = new Dictionary<string, float>
 	{
 		{
-			"1",
+			"C",
 			0.0022f
 		},
 		{
-			"2",
-			0.0022f
-		},
-		{
-			"3",
+			"B",
 			0.004f
 		},
 		{
-			"9",
+			"A",
 			0.0055f
 		},
 		{
-			"10",
-			0.0065f
-		},
-		{
-			"14",
-			0.0065f
-		},
-		{
-			"28",
-			0.011f
-		},
-		{
-			"29",
-			0.011f
-		},
-		{
-			"37",
+			"S",
 			0.012f
 		}
 	};
@@ -128,81 +89,73 @@ public partial class GirlSetting
 	private static Dictionary<string, float> absenceItemMaxSetting = new Dictionary<string, float>
 	{
 		{
-			"1",
+			"C",
 			1.6f
 		},
 		{
-			"2",
-			1.6f
-		},
-		{
-			"3",
+			"B",
 			5.04f
 		},
 		{
-			"9",
+			"A",
 			15.84f
 		},
 		{
-			"10",
-			17.76f
-		},
-		{
-			"14",
-			17.76f
-		},
-		{
-			"28",
-			44.88f
-		},
-		{
-			"29",
-			44.88f
-		},
-		{
-			"37",
+			"S",
 			51.84f
 		}
 	};
 
 	/// <summary>
-	/// Keys are the team sizes 19 to 23, starting at MaxBattleMemberCountWithOutExCharacter. Every
-	/// id listed must also exist in the absence tables above.
+	/// Keys are the days of the week 0 (Sunday) to 6, as DayOfWeek gives them. Every id listed must
+	/// also exist in girlBaseData and girlBaseData2.
 	/// </summary>
 	private static Dictionary<int, string[]> addCharacterListSetting = new Dictionary<int, string[]>
 	{
 		{
-			19,
+			0,
 			new string[5] { "28", "29", "10", "14", "37" }
 		},
 		{
-			20,
+			1,
 			new string[5] { "28", "29", "9", "10", "14" }
 		},
 		{
-			21,
+			2,
 			new string[5] { "28", "29", "1", "9", "10" }
 		},
 		{
-			22,
+			3,
 			new string[5] { "28", "29", "1", "2", "10" }
 		},
 		{
-			23,
+			4,
 			new string[5] { "28", "29", "1", "2", "3" }
+		},
+		{
+			5,
+			new string[5] { "28", "29", "10", "14", "37" }
+		},
+		{
+			6,
+			new string[5] { "28", "29", "9", "10", "14" }
 		}
 	};
 
 	/// <summary>
-	/// Only the sizes 19, 23 and 24 have entries. A plain indexer lookup for any other size, such
-	/// as 20, throws KeyNotFoundException.
+	/// Keyed by every party size 1 to 25. Each value holds for the sizes up to its own: 1.5 up to
+	/// 19, 1.78 up to 23, and 1.9 for 24 and 25.
 	/// </summary>
 	public static Dictionary<int, float> battleMemberCountAttackCycleMagnification = new Dictionary<int, float>
 	{
+		{ 1, 1.5f }, { 2, 1.5f }, { 3, 1.5f }, { 4, 1.5f }, { 5, 1.5f }, { 6, 1.5f },
+		{ 7, 1.5f }, { 8, 1.5f }, { 9, 1.5f }, { 10, 1.5f }, { 11, 1.5f }, { 12, 1.5f },
+		{ 13, 1.5f }, { 14, 1.5f }, { 15, 1.5f }, { 16, 1.5f }, { 17, 1.5f }, { 18, 1.5f },
 		{
 			19,
 			1.5f
 		},
+		{ 20, 1.78f }, { 21, 1.78f }, { 22, 1.78f },
 		{
 			23,
 			1.78f
@@ -210,7 +163,8 @@ public partial class GirlSetting
 		{
 			24,
 			1.9f
-		}
+		},
+		{ 25, 1.9f }
 	};
 
 	private static int oddsTotal = 0;
@@ -223,67 +177,93 @@ public partial class GirlSetting
 
 	private static string[] GetAllGirlIdList_cache = null;
 
-	private static Dictionary<string, GirlSettingBase2> girlBaseData2 = null;
+	/// <summary>
+	/// Every character id the game names: the two starting characters, the paid-pack and login
+	/// bonus characters, and the ids of the daily lineup in addCharacterListSetting. An id must be
+	/// in both this table and girlBaseData; price needs at least two entries (index 1 is read).
+	/// </summary>
+	private static Dictionary<string, GirlSettingBase2> girlBaseData2 = new Dictionary<string, GirlSettingBase2>
+	{
+		{ "PrKyouka", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "C", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "PrSakura", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "C", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "TrainidolSakura", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "S", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "TrainidolKyouka", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "S", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "CandySakura", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "A", dropItemRank = "A", priceType = FirstPriceType.Dia, price = new int[] { 0, 300 } } },
+		{ "1", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "C", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "2", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "C", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 2000 } } },
+		{ "3", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "B", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 3000 } } },
+		{ "9", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "A", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 10000 } } },
+		{ "10", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "A", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 20000 } } },
+		{ "14", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "A", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 30000 } } },
+		{ "28", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "S", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "29", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "S", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "37", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "S", dropItemRank = "A", priceType = FirstPriceType.Gold, price = new int[] { 0, 100000 } } }
+	};
 
-	private static Dictionary<string, GirlSettingBase> girlBaseData = null;
-
-	public static Dictionary<string, GirlSettingBase> exGirlBaseData = null;
-
-	public static Dictionary<string, GirlSettingBase2> exGirlBaseData2 = null;
+	private static Dictionary<string, GirlSettingBase> girlBaseData = new Dictionary<string, GirlSettingBase>
+	{
+		{ "PrKyouka", new GirlSettingBase { name = "プリンセスキョウカ", imageTextureName = "PrKyouka", iconTextureName = "PrKyouka_Icon", imageFileName = "PrKyouka", attackEffectName = "princessKyoka_01" } },
+		{ "PrSakura", new GirlSettingBase { name = "プリンセスサクラ", imageTextureName = "PrSakura", iconTextureName = "PrSakura_Icon", imageFileName = "PrSakura", attackEffectName = "princessSakura_01" } },
+		{ "TrainidolSakura", new GirlSettingBase { name = "トレインアイドルサクラ", imageTextureName = "TrainidolSakura", iconTextureName = "TrainidolSakura_Icon", imageFileName = "TrainidolSakura", attackEffectName = "idol_magican" } },
+		{ "TrainidolKyouka", new GirlSettingBase { name = "トレインアイドルキョウカ", imageTextureName = "TrainidolKyouka", iconTextureName = "TrainidolKyouka_Icon", imageFileName = "TrainidolKyouka", attackEffectName = "trainkyouka" } },
+		{ "CandySakura", new GirlSettingBase { name = "キャンディサクラ", imageTextureName = "CandySakura", iconTextureName = "CandySakura_Icon", imageFileName = "CandySakura", attackEffectName = "CandySakura" } },
+		{ "1", new GirlSettingBase { name = "キャラクター1", imageTextureName = "Girl_1", iconTextureName = "Girl_1_Icon", imageFileName = "Girl_1", attackEffectName = "fire01" } },
+		{ "2", new GirlSettingBase { name = "キャラクター2", imageTextureName = "Girl_2", iconTextureName = "Girl_2_Icon", imageFileName = "Girl_2", attackEffectName = "thunder01" } },
+		{ "3", new GirlSettingBase { name = "キャラクター3", imageTextureName = "Girl_3", iconTextureName = "Girl_3_Icon", imageFileName = "Girl_3", attackEffectName = "hammer01" } },
+		{ "9", new GirlSettingBase { name = "キャラクター9", imageTextureName = "Girl_9", iconTextureName = "Girl_9_Icon", imageFileName = "Girl_9", attackEffectName = "wind_anime" } },
+		{ "10", new GirlSettingBase { name = "キャラクター10", imageTextureName = "Girl_10", iconTextureName = "Girl_10_Icon", imageFileName = "Girl_10", attackEffectName = "sword01" } },
+		{ "14", new GirlSettingBase { name = "キャラクター14", imageTextureName = "Girl_14", iconTextureName = "Girl_14_Icon", imageFileName = "Girl_14", attackEffectName = "spear03" } },
+		{ "28", new GirlSettingBase { name = "キャラクター28", imageTextureName = "Girl_28", iconTextureName = "Girl_28_Icon", imageFileName = "Girl_28", attackEffectName = "magical01" } },
+		{ "29", new GirlSettingBase { name = "キャラクター29", imageTextureName = "Girl_29", iconTextureName = "Girl_29_Icon", imageFileName = "Girl_29", attackEffectName = "PinkLaser" } },
+		{ "37", new GirlSettingBase { name = "キャラクター37", imageTextureName = "Girl_37", iconTextureName = "Girl_37_Icon", imageFileName = "Girl_37", attackEffectName = "bazooka01" } }
+	};
 
 	/// <summary>
-	/// Limit-over levels 1 to 4 only. Level 4 caps at 200.
+	/// EX characters. EX levels run from 0 (not bought) to price.Length - 1, and every per-level
+	/// array is that long.
+	/// </summary>
+	public static Dictionary<string, GirlSettingBase> exGirlBaseData = new Dictionary<string, GirlSettingBase>
+	{
+		{ "ExKyouka", new GirlSettingBase { name = "EXキョウカ", imageTextureName = "ExKyouka", iconTextureName = "ExKyouka_Icon", imageFileName = "ExKyouka", attackEffectName = "kyouka_su", exAttackCycleSecond = new float[] { 1f, 1f, 1f, 1f }, exAttackCount = new int[] { 1, 1, 1, 1 }, exAttackMagnification = new int[] { 0, 1, 2, 3 }, exAbsenceTimeMinutes = new int[] { 0, 14400, 14400, 14400 } } }
+	};
+
+	public static Dictionary<string, GirlSettingBase2> exGirlBaseData2 = new Dictionary<string, GirlSettingBase2>
+	{
+		{ "ExKyouka", new GirlSettingBase2 { priceType = FirstPriceType.Dia, price = new int[] { 0, 300, 500, 1000 } } }
+	};
+
+	/// <summary>
+	/// Limit-over levels 0 to 3, as stored for each character (a new one starts at 0). Level 3 caps
+	/// at 200.
 	/// </summary>
 	private static Dictionary<int, int> maxLvAtLimitOverLevel = new Dictionary<int, int>
 	{
 		{
-			1,
+			0,
 			100
 		},
 		{
-			2,
+			1,
 			140
 		},
 		{
-			3,
+			2,
 			160
 		},
 		{
-			4,
+			3,
 			200
 		}
 	};
 
 	/// <summary>
-	/// Tiers 0 to 5. Tier 0 costs nothing for every rank, and ranks A and S keep the same cost at
-	/// every tier.
+	/// Tiers 0 to 4, read with the limit-over level from 0 like maxLvAtLimitOverLevel. Ranks A and S
+	/// keep the same cost at every tier.
 	/// </summary>
 	private static Dictionary<int, Dictionary<string, int>> levelUpCostBase = new Dictionary<int, Dictionary<string, int>>
 	{
 		{
 			0,
-			new Dictionary<string, int>
-			{
-				{
-					"C",
-					0
-				},
-				{
-					"B",
-					0
-				},
-				{
-					"A",
-					0
-				},
-				{
-					"S",
-					0
-				}
-			}
-		},
-		{
-			1,
 			new Dictionary<string, int>
 			{
 				{
@@ -305,7 +285,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			2,
+			1,
 			new Dictionary<string, int>
 			{
 				{
@@ -327,7 +307,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			3,
+			2,
 			new Dictionary<string, int>
 			{
 				{
@@ -349,7 +329,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			4,
+			3,
 			new Dictionary<string, int>
 			{
 				{
@@ -371,7 +351,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			5,
+			4,
 			new Dictionary<string, int>
 			{
 				{
@@ -395,13 +375,13 @@ public partial class GirlSetting
 	};
 
 	/// <summary>
-	/// Tiers 1 to 8, with no tier 0. Ranks rise by 100 per step, but B, A and S do not change
-	/// between tiers 1 and 2.
+	/// Tiers 0 to 7, read with the limit-over level from 0. Ranks rise by 100 per step, but B, A and
+	/// S do not change between tiers 0 and 1.
 	/// </summary>
 	private static Dictionary<int, Dictionary<string, int>> attackBase = new Dictionary<int, Dictionary<string, int>>
 	{
 		{
-			1,
+			0,
 			new Dictionary<string, int>
 			{
 				{
@@ -423,7 +403,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			2,
+			1,
 			new Dictionary<string, int>
 			{
 				{
@@ -445,7 +425,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			3,
+			2,
 			new Dictionary<string, int>
 			{
 				{
@@ -467,7 +447,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			4,
+			3,
 			new Dictionary<string, int>
 			{
 				{
@@ -489,7 +469,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			5,
+			4,
 			new Dictionary<string, int>
 			{
 				{
@@ -511,7 +491,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			6,
+			5,
 			new Dictionary<string, int>
 			{
 				{
@@ -533,7 +513,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			7,
+			6,
 			new Dictionary<string, int>
 			{
 				{
@@ -555,7 +535,7 @@ public partial class GirlSetting
 			}
 		},
 		{
-			8,
+			7,
 			new Dictionary<string, int>
 			{
 				{
@@ -580,7 +560,15 @@ public partial class GirlSetting
 
 	private static float returnlevelUpCost = 0f;
 
-	private static Dictionary<int, Dictionary<string, int>> attackCache = null;
+	private static Dictionary<int, Dictionary<string, int>> attackCache = new Dictionary<int, Dictionary<string, int>>();
 
-	private static Dictionary<int, List<DropItemSettingBase>> dropItemSetting = null;
+	/// <summary>
+	/// Keyed by the food level the user can get (UserData.GetGetableFoodLevel, 3 on a new save).
+	/// </summary>
+	private static Dictionary<int, List<DropItemSettingBase>> dropItemSetting = new Dictionary<int, List<DropItemSettingBase>>
+	{
+		{ 1, new List<DropItemSettingBase> { new DropItemSettingBase { odds = 100, itemId = 1 } } },
+		{ 2, new List<DropItemSettingBase> { new DropItemSettingBase { odds = 60, itemId = 1 }, new DropItemSettingBase { odds = 40, itemId = 2 } } },
+		{ 3, new List<DropItemSettingBase> { new DropItemSettingBase { odds = 50, itemId = 1 }, new DropItemSettingBase { odds = 30, itemId = 2 }, new DropItemSettingBase { odds = 20, itemId = 3 } } }
+	};
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 /// <summary>
@@ -59,7 +59,7 @@ public class LateInitialize
 		IsInitialized_2 = true;
 
 		//ローカライズファイル初期化(遅い)
-		var result = GirlSetting.GetRealGirlData("Kyouka", 0, 1, false);
+		var result = GirlSetting.GetRealGirlData("PrKyouka", 0, 1, false);
 
 		var result2 = StageSetting.GetRealStageData(1);
 

@@ -1,6 +1,6 @@
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
-using com.dornetro.unityLibraries.L2.Layout;
+using static com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2.Layout;
 
 public class Layout_AboutExCharacter : L2_LayoutController
 {

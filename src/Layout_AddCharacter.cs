@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using com.dornetro.unityLibraries.L2;
-using com.dornetro.unityLibraries.L2.LGS;
+using static com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2.LGS;
 using UnityEngine;
 
 public class Layout_AddCharacter : L2_LayoutController

@@ -1,7 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
+using com.dornetro.unityLibraries;
 using System;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 using SystemInfo = com.dornetro.unityLibraries.L2.SystemInfo;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Battle shop screen: header navigation plus the long-tap upgrade bought with diamonds.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Lists one row per owned large-plant seed and plants the chosen seed in the first empty plot of

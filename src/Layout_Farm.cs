@@ -1,8 +1,9 @@
 using UnityEngine;
 using System;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 using SystemInfo = com.dornetro.unityLibraries.L2.SystemInfo;
+using Input = UnityEngine.Input;
 
 public class Layout_Farm : L2_LayoutController
 {

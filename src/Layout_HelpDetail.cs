@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Shows one help topic's text, plus an optional shortcut button into another scene.

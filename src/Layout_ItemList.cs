@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UniLinq;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Screen showing the owned food items on shelves, five to a row, sorted by price or by stock.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Terms screen; it only turns on the shared header and bottom bar.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using UniLinq;
 using UnityEngine;
 

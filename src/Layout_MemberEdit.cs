@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using UnityEngine;
 
 public class Layout_MemberEdit : L2_LayoutController

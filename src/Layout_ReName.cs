@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Rename screen that checks the input locally and then sends the new name to the server.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using Animator = com.dornetro.unityLibraries.L2.Animator;
 
 public class MainShopController : MonoBehaviour

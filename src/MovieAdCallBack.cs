@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 
 

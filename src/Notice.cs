@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 public class Notice
 {

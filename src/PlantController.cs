@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2;
-using com.dornetro.daldaniaChase;
+using static com.dornetro.unityLibraries.L2;
 using Animator = com.dornetro.unityLibraries.L2.Animator;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// Name entry for first-time players: input step, confirm step, then send to the server.

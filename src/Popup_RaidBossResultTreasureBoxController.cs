@@ -1,5 +1,5 @@
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 /// <summary>
 /// One reward chest slot. It stays untouched until SetAnimation gets a prize, then plays a squash,

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 public partial class PropertySetting {
 
-	private static Dictionary< int, int > rankBonus;
-	private static Dictionary< string , Dictionary< string, PropertySettingBase[] > > girlBaseData;
 
 	public class RealPropertyData {
 		public string id;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 
 public class RaidBoss {

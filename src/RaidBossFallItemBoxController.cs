@@ -1,8 +1,5 @@
-using com.ootii.Geom;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Animator = com.dornetro.unityLibraries.L2.Animator;
 
 /// <summary>

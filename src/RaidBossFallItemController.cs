@@ -1,7 +1,4 @@
-using com.ootii.Geom;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Animator = com.dornetro.unityLibraries.L2.Animator;
 
 /// <summary>

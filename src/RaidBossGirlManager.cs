@@ -2,8 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using MiniJSON;
-using com.dornetro.unityLibraries.L2;
-using Const = QualityMode;
+using static com.dornetro.unityLibraries.L2;
 
 public class RaidBossGirlManager : MonoBehaviour {
   public static int maxLimitOverLevelInParty;

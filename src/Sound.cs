@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using UTIL=com.dornetro.unityLibraries.L2.Sound;
 
 /// <summary>
@@ -34,6 +34,47 @@ public class Sound
 	public static void StopAllSE()
 	{
 		UTIL.StopAllSE();
+	}
+
+	public static bool mute
+	{
+		get { return UTIL.mute; }
+		set { UTIL.mute = value; }
+	}
+
+	public static void PlaySEAutoChannel(AudioClip clip, float volume = 1f)
+	{
+		UTIL.PlaySEAutoChannel(clip, volume);
+	}
+
+	public static void PlaySEAutoChannel(string path)
+	{
+		UTIL.PlaySEAutoChannel(path);
+	}
+
+	public static void PlaySE(AudioClip clip, int channel, float volume = 1f)
+	{
+		UTIL.PlaySE(clip, channel, volume);
+	}
+
+	public static void PlayBGM(AudioClip clip, bool loop, float volume)
+	{
+		UTIL.PlayBGM(clip, loop, volume);
+	}
+
+	public static bool IsPlayingSE(int channel)
+	{
+		return UTIL.IsPlayingSE(channel);
+	}
+
+	public static AudioClip GetPlayingBGM()
+	{
+		return UTIL.GetPlayingBGM();
+	}
+
+	public static float GetPlayingBGMVolume()
+	{
+		return UTIL.GetPlayingBGMVolume();
 	}
 	
 	/// <summary>

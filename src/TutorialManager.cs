@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.dornetro.unityLibraries.L2.Control;
+using static com.dornetro.unityLibraries.L2.Control;
 
 /// <summary>
 /// チュートリアルマネージャー

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using MiniJSON;
 using PreviewLabs;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using Savable = com.dornetro.unityLibraries.L2.Savable;
 using Debug = com.dornetro.unityLibraries.L2.Debug;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using com.dornetro.unityLibraries;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 using UnityEngine;
 
 /// <summary>
@@ -111,7 +111,7 @@ public class WalkCatManager : L2_MonoBehaviour
 					dashFlag_temp = false;
 				}
 				bool dashFlag = dashFlag_temp;
-				WalkCatController.SetNewStart(isFirst: true, isCaptain: false, dashFlag, item.Key);
+				WalkCatController.SetNewStart(directFieldFlag: true, forceCaptain: false, dashFlag, item.Key);
 				inFarmCatCount++;
 				num--;
 			}
@@ -130,7 +130,7 @@ public class WalkCatManager : L2_MonoBehaviour
 					dashFlag_temp = false;
 				}
 				bool dashFlag = dashFlag_temp;
-				WalkCatController.SetNewStart(isFirst: true, isCaptain: false, dashFlag, string.Empty);
+				WalkCatController.SetNewStart(directFieldFlag: true, forceCaptain: false, dashFlag, string.Empty);
 				inFarmCatCount++;
 			}
 		}
@@ -233,7 +233,7 @@ public class WalkCatManager : L2_MonoBehaviour
 			catInCheck_temp_bool = false;
 		}
 		bool dashFlag = catInCheck_temp_bool;
-		WalkCatController.SetNewStart(isFirst: false, isCaptain: false, dashFlag);
+		WalkCatController.SetNewStart(directFieldFlag: false, forceCaptain: false, dashFlag);
 		inFarmCatCount++;
 	}
 
@@ -246,7 +246,7 @@ public class WalkCatManager : L2_MonoBehaviour
 
 	public static void CaptainCome()
 	{
-		WalkCatController.SetNewStart(isFirst: false, isCaptain: true, isConboBonus_dash: false);
+		WalkCatController.SetNewStart(directFieldFlag: false, forceCaptain: true, forceDashFlag: false);
 	}
 
 	public static void ForceDash(int dashCatCount, bool conboBonusDash = false)

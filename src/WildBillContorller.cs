@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.dornetro.unityLibraries.L2;
+using static com.dornetro.unityLibraries.L2;
 
 public class WildBillContorller : MonoBehaviour {
 	//ビルステータスのベース獲得金額、飛んでいくコインの枚数

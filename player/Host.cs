@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// The Unity player's part: loads the scenes of the scene table, runs frames of 1/30 s on the
+	/// engine stand-in's clock, and delivers taps as NGUI does (OnPress(true), OnPress(false),
+	/// OnClick on the object). It starts the game-server stand-in and points the game at it.
+	/// </summary>
+	public class Host : IDisposable
+	{
+		public const float FrameStep = 1f / 30f;
+
+		public readonly GameServer.Server server;
+		private readonly string dataDirectory;
+		private readonly bool debug;
+		private readonly int seed;
+
+		public Host(string dataDirectory, bool debug = false, int seed = 0)
+		{
+			this.dataDirectory = System.IO.Path.GetFullPath(dataDirectory);
+			this.debug = debug;
+			this.seed = seed;
+			server = new GameServer.Server();
+		}
+
+		/// <summary>Starts the server stand-in, then the game at BootScene.</summary>
+		public void Start()
+		{
+			long startUnix = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			server.Clock = () => startUnix + (long)Time.realtimeSinceStartup;
+			server.Start();
+			Environment.SetEnvironmentVariable("LGS_SERVER_URL", server.Url);
+			System.IO.Directory.CreateDirectory(dataDirectory);
+			Application.persistentDataPath = dataDirectory;
+			UnityEngine.Random.InitState(seed);
+			com.dornetro.unityLibraries.L2.Debug.isEnableDebug = debug;
+			Engine.frameStep = FrameStep;
+			Engine.sceneLoader = Scenes.Build;
+			Engine.LoadScene("BootScene");
+		}
+
+		/// <summary>One frame; a reply from the server is waited for, so the network takes no game time.</summary>
+		public void Frame()
+		{
+			com.dornetro.unityLibraries.L2.LGS.WaitForReplies();
+			Engine.RunFrame();
+		}
+
+		public void Wait(float seconds)
+		{
+			int frames = Math.Max(1, (int)Math.Round(seconds / FrameStep));
+			for (int i = 0; i < frames; i++) Frame();
+		}
+
+		/// <summary>The object at a path from a scene root ("LayoutRoot/Layout_Farm/..."), or null. Nothing is created.</summary>
+		public GameObject Find(string path)
+		{
+			string[] parts = path.Split('/');
+			foreach (GameObject root in Engine.Roots)
+			{
+				if (root.name != parts[0]) continue;
+				Transform current = root.transform;
+				for (int i = 1; i < parts.Length && current != null; i++)
+				{
+					Transform next = null;
+					foreach (Transform child in current)
+					{
+						if (child.name == parts[i]) { next = child; break; }
+					}
+					current = next;
+				}
+				if (current != null) return current.gameObject;
+			}
+			return null;
+		}
+
+		/// <summary>A tap: press, a frame, release and click, a frame. Nothing on a missing or inactive object.</summary>
+		public bool Tap(string path)
+		{
+			return Hold(path, FrameStep);
+		}
+
+		public bool Hold(string path, float seconds)
+		{
+			GameObject target = Find(path);
+			if (target == null || !target.activeInHierarchy) return false;
+			target.SendMessage("OnPress", true);
+			Wait(seconds);
+			if (target == null) return true;
+			target.SendMessage("OnPress", false);
+			target.SendMessage("OnClick");
+			Frame();
+			return true;
+		}
+
+		public void Pause()
+		{
+			Engine.Pause(true);
+		}
+
+		public void Resume()
+		{
+			Engine.Pause(false);
+			Frame();
+		}
+
+		public void Quit()
+		{
+			Engine.Quit();
+			server.Stop();
+		}
+
+		public void Dispose()
+		{
+			server.Stop();
+		}
+
+		/// <summary>The scene, its active layouts and popups, and each active label's text and sprite's name under them.</summary>
+		public string Show()
+		{
+			StringBuilder text = new StringBuilder();
+			text.AppendLine("scene " + Application.loadedLevelName);
+			GameObject layoutRoot = Find("LayoutRoot");
+			if (layoutRoot == null) return text.ToString();
+			foreach (Transform layout in layoutRoot.transform)
+			{
+				if (!layout.gameObject.activeInHierarchy) continue;
+				text.AppendLine("layout " + layout.name);
+				foreach (UILabel label in layout.GetComponentsInChildren<UILabel>())
+				{
+					if (!string.IsNullOrEmpty(label.text)) text.AppendLine("  " + PathOf(label.transform, layoutRoot.transform) + " \"" + label.text.Replace("\n", "\\n") + "\"");
+				}
+				foreach (UISprite sprite in layout.GetComponentsInChildren<UISprite>())
+				{
+					if (!string.IsNullOrEmpty(sprite.spriteName)) text.AppendLine("  " + PathOf(sprite.transform, layoutRoot.transform) + " [" + sprite.spriteName + "]");
+				}
+			}
+			return text.ToString();
+		}
+
+		private static string PathOf(Transform t, Transform top)
+		{
+			string path = t.name;
+			for (Transform p = t.parent; p != null && p != top; p = p.parent) path = p.name + "/" + path;
+			return path;
+		}
+	}
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Globalization;
+
+namespace Player
+{
+	/// <summary>
+	/// The start: runs the game from BootScene and reads commands from standard input, one a line:
+	/// wait SECONDS, tap PATH, hold PATH SECONDS, show, pause, resume, quit.
+	/// Options: --data DIR (save folder, default ./save), --debug, --seed N.
+	/// </summary>
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			string data = "save";
+			bool debug = false;
+			int seed = 0;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+				else if (args[i] == "--debug") debug = true;
+				else if (args[i] == "--seed" && i + 1 < args.Length) seed = int.Parse(args[++i], CultureInfo.InvariantCulture);
+				else
+				{
+					Console.Error.WriteLine("usage: Player [--data DIR] [--debug] [--seed N]");
+					return 2;
+				}
+			}
+			Host host = new Host(data, debug, seed);
+			host.Start();
+			host.Wait(1);
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if (line.Length == 0) continue;
+				Console.WriteLine("> " + line);
+				string[] words = line.Split(' ', 2);
+				string rest = words.Length > 1 ? words[1].Trim() : "";
+				switch (words[0])
+				{
+					case "wait":
+						host.Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+						break;
+					case "tap":
+						if (!host.Tap(rest)) Console.WriteLine("no active object at " + rest);
+						break;
+					case "hold":
+						int space = rest.LastIndexOf(' ');
+						if (space < 0 || !host.Hold(rest.Substring(0, space), float.Parse(rest.Substring(space + 1), CultureInfo.InvariantCulture))) Console.WriteLine("no active object at " + rest);
+						break;
+					case "show":
+						Console.Write(host.Show());
+						break;
+					case "pause":
+						host.Pause();
+						break;
+					case "resume":
+						host.Resume();
+						break;
+					case "quit":
+						host.Quit();
+						return 0;
+					default:
+						Console.WriteLine("unknown command: " + words[0]);
+						break;
+				}
+			}
+			host.Quit();
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// One start of the game, as a new process would have it: the player, the game and its
+	/// stand-ins are loaded into a load context of their own, so every static starts fresh.
+	/// The host is driven through its own methods; the game's classes are reached by name.
+	/// </summary>
+	public sealed class GameRun : IDisposable
+	{
+		private readonly AssemblyLoadContext context;
+		public readonly dynamic host;
+		public readonly string dataDirectory;
+
+		public GameRun(string dataDirectory = null, bool debug = false, bool start = true)
+		{
+			this.dataDirectory = dataDirectory ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			string folder = Path.GetDirectoryName(typeof(GameRun).Assembly.Location);
+			context = new AssemblyLoadContext("game-" + Guid.NewGuid().ToString("N"), true);
+			context.Resolving += (ctx, name) =>
+			{
+				string file = Path.Combine(folder, name.Name + ".dll");
+				return File.Exists(file) ? ctx.LoadFromAssemblyPath(file) : null;
+			};
+			foreach (string name in new[] { "Assembly-CSharp", "GameServer", "Player" })
+			{
+				context.LoadFromAssemblyPath(Path.Combine(folder, name + ".dll"));
+			}
+			host = Activator.CreateInstance(Type("Player.Host"), this.dataDirectory, debug, 0);
+			if (start) host.Start();
+		}
+
+		public Type Type(string fullName)
+		{
+			foreach (Assembly assembly in context.Assemblies)
+			{
+				Type type = assembly.GetType(fullName);
+				if (type != null) return type;
+			}
+			throw new ArgumentException("no type " + fullName);
+		}
+
+		/// <summary>Calls a static method of the game, such as Call("UserData", "GetGoldCount").</summary>
+		public object Call(string typeName, string method, params object[] args)
+		{
+			foreach (MethodInfo m in Type(typeName).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (m.Name == method && m.GetParameters().Length == args.Length) return m.Invoke(null, args);
+			}
+			throw new ArgumentException("no method " + typeName + "." + method);
+		}
+
+		/// <summary>Reads a static field or property of the game.</summary>
+		public object Get(string typeName, string member)
+		{
+			Type type = Type(typeName);
+			const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			FieldInfo field = type.GetField(member, flags);
+			return field != null ? field.GetValue(null) : type.GetProperty(member, flags).GetValue(null);
+		}
+
+		public void Dispose()
+		{
+			host.Dispose();
+			context.Unload();
+		}
+	}
+}
