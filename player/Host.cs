@@ -18,22 +18,28 @@ namespace Player
 		private readonly string dataDirectory;
 		private readonly bool debug;
 		private readonly int seed;
+		private readonly string serverUrl;
 
-		public Host(string dataDirectory, bool debug = false, int seed = 0)
+		/// <summary>serverUrl: a game server that is already running (it outlives the app); else one is started.</summary>
+		public Host(string dataDirectory, bool debug = false, int seed = 0, string serverUrl = null)
 		{
 			this.dataDirectory = System.IO.Path.GetFullPath(dataDirectory);
 			this.debug = debug;
 			this.seed = seed;
-			server = new GameServer.Server();
+			this.serverUrl = serverUrl;
+			if (serverUrl == null) server = new GameServer.Server();
 		}
 
 		/// <summary>Starts the server stand-in, then the game at BootScene.</summary>
 		public void Start()
 		{
-			long startUnix = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			server.Clock = () => startUnix + (long)Time.realtimeSinceStartup;
-			server.Start();
-			Environment.SetEnvironmentVariable("LGS_SERVER_URL", server.Url);
+			if (server != null)
+			{
+				long startUnix = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+				server.Clock = () => startUnix + (long)Time.realtimeSinceStartup;
+				server.Start();
+			}
+			Environment.SetEnvironmentVariable("LGS_SERVER_URL", server != null ? server.Url : serverUrl);
 			System.IO.Directory.CreateDirectory(dataDirectory);
 			Application.persistentDataPath = dataDirectory;
 			UnityEngine.Random.InitState(seed);
@@ -111,12 +117,12 @@ namespace Player
 		public void Quit()
 		{
 			Engine.Quit();
-			server.Stop();
+			Dispose();
 		}
 
 		public void Dispose()
 		{
-			server.Stop();
+			server?.Stop();
 		}
 
 		/// <summary>The scene, its active layouts and popups, and each active label's text and sprite's name under them.</summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// シーンごとに使うAssetBundleのリスト
 /// Key is the scene key that L2.Asset.GetUseAssetBundleScene is asked for ("FirstBoot",
 /// "AnyScene"), value the bundle names it hands back. The title and AssetBundleLoadScene download
-/// the "FirstBoot" list by index, so that list holds one name; the project ships no art, so the
+/// the "FirstBoot" and "AnyScene" lists by index, so each list holds one name; the project ships no art, so the
 /// bundle holds nothing.
 /// </summary>
 public class AssetList
@@ -17,7 +17,7 @@ public class AssetList
 		sceneAssetBundles = new Dictionary<string, List<string>>
 		{
 			{ "FirstBoot", new List<string> { "Common" } },
-			{ "AnyScene", new List<string>() }
+			{ "AnyScene", new List<string> { "Common" } }
 		};
 	}
 }

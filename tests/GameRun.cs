@@ -19,7 +19,7 @@ namespace Game.Tests
 		public readonly dynamic host;
 		public readonly string dataDirectory;
 
-		public GameRun(string dataDirectory = null, bool debug = false, bool start = true)
+		public GameRun(string dataDirectory = null, bool debug = false, bool start = true, string serverUrl = null)
 		{
 			this.dataDirectory = dataDirectory ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			string folder = Path.GetDirectoryName(typeof(GameRun).Assembly.Location);
@@ -33,8 +33,37 @@ namespace Game.Tests
 			{
 				context.LoadFromAssemblyPath(Path.Combine(folder, name + ".dll"));
 			}
-			host = Activator.CreateInstance(Type("Player.Host"), this.dataDirectory, debug, 0);
+			host = Activator.CreateInstance(Type("Player.Host"), this.dataDirectory, debug, 0, serverUrl);
 			if (start) host.Start();
+		}
+
+		/// <summary>
+		/// From the title to the farm as a player does it: on a first boot the opening picture
+		/// story is tapped through, then the sky starts the game.
+		/// </summary>
+		public void LogIn()
+		{
+			host.Wait(3f);
+			for (int i = 0; i < 20 && host.Find("LayoutRoot/Layout_Kamishibai(Clone)/ClickTarget") != null; i++)
+			{
+				host.Tap("LayoutRoot/Layout_Kamishibai(Clone)/ClickTarget");
+				host.Wait(0.5f);
+			}
+			host.Wait(2f);
+			Assert.True(host.Tap("LayoutRoot/Layout_Title/Sky"));
+			host.Wait(30f);
+		}
+
+		/// <summary>Whether the object at a path from a scene root is there and active.</summary>
+		public bool Active(string path)
+		{
+			var target = host.Find(path);
+			return target != null && target.activeInHierarchy;
+		}
+
+		public string Scene
+		{
+			get { return (string)Get("UnityEngine.Application", "loadedLevelName"); }
 		}
 
 		public Type Type(string fullName)

@@ -197,6 +197,31 @@ namespace UnityEngine
 			if (b.enabled && !b.enableCalled && !b.isDestroyed) Enable(b);
 		}
 
+		/// <summary>
+		/// A component of a blank object: the references the scene would have set in its fields
+		/// (objects, components, sprites, clips and arrays of them) are blank placeholders.
+		/// </summary>
+		internal static void FillBlankReferences(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(c) != null) continue;
+					Type type = f.FieldType;
+					if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType())) f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+					else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Object)) f.SetValue(c, Resources.Load(c.name + "/" + f.Name, type));
+				}
+			}
+		}
+
+		internal static void AwakeOnly(Component c)
+		{
+			if (loading || c.isDestroyed || !(c is MonoBehaviour b) || b.awoken) return;
+			b.awoken = true;
+			Message(b, "Awake", null);
+		}
+
 		internal static void Enable(Behaviour b)
 		{
 			b.enableCalled = true;
@@ -324,7 +349,6 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || f.IsLiteral) continue;
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (f.IsNotSerialized) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 			}

@@ -161,6 +161,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			AddComponentInternal(c);
+			if (blank) Engine.FillBlankReferences(c);
 			if (activeInHierarchy) Engine.Awaken(c);
 			return c;
 		}
@@ -179,7 +180,10 @@ namespace UnityEngine
 			Component c = GetComponentByType(typeof(T));
 			if (c == null && blank && typeof(Component).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract)
 			{
+				// A component the scene would have held: it woke when the scene's layouts were
+				// first activated, even if its object is inactive now.
 				c = AddComponent(typeof(T));
+				if (!isAsset) Engine.AwakeOnly(c);
 			}
 			return c is T t ? t : default(T);
 		}
