@@ -199,7 +199,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A component of a blank object: the references the scene would have set in its fields
-		/// (objects, components, sprites, clips and arrays of them) are blank placeholders.
+		/// (objects, components, sprites, clips and arrays of them) are blank placeholders; an array
+		/// holds the sheet "object/field" (Resources.LoadSheet), empty unless SpriteSheets.txt lists it.
 		/// </summary>
 		internal static void FillBlankReferences(Component c)
 		{
@@ -209,7 +210,7 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(c) != null) continue;
 					Type type = f.FieldType;
-					if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType())) f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+					if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType())) f.SetValue(c, Resources.LoadSheet(c.name + "/" + f.Name, type.GetElementType()));
 					else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Object)) f.SetValue(c, Resources.Load(c.name + "/" + f.Name, type));
 				}
 			}

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's runtime services: Time (a virtual clock the player advances),
 // Application (scene loads handed to the player, the persistent data folder from a setting),
-// Resources (no art: a missing resource is a blank placeholder of the asked type), Debug (to
-// standard error), Input (touches the player sets), PlayerPrefs (in memory), Caching.
+// Resources (no art: a missing resource is a blank placeholder of the asked type, and a sprite
+// sheet holds the blank sprites that the game's SpriteSheets.txt names), Debug (to standard
+// error), Input (touches the player sets), PlayerPrefs (in memory), Caching.
 using System;
 using System.Collections.Generic;
 
@@ -104,10 +105,77 @@ namespace UnityEngine
 			return (T)Load(path, typeof(T));
 		}
 
-		/// <summary>A sheet of no sprites: there is no art to cut.</summary>
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
-			return new T[0];
+			return (T[])LoadSheet(path, typeof(T));
+		}
+
+		static Dictionary<string, Sprite[]> sheets;
+
+		/// <summary>
+		/// There is no art to cut: a sheet that the game's SpriteSheets.txt lists holds one blank sprite
+		/// per listed name, the same ones on every load; any other sheet holds none.
+		/// </summary>
+		internal static Array LoadSheet(string path, Type type)
+		{
+			if (sheets == null)
+			{
+				sheets = new Dictionary<string, Sprite[]>();
+				using (System.IO.Stream stream = typeof(Resources).Assembly.GetManifestResourceStream("SpriteSheets.txt"))
+				using (System.IO.StreamReader reader = new System.IO.StreamReader(stream))
+				{
+					string sheet = null;
+					List<Sprite> sprites = new List<Sprite>();
+					for (string line = reader.ReadLine(); ; line = reader.ReadLine())
+					{
+						if (line != null && (line.Trim().Length == 0 || line.StartsWith("#"))) continue;
+						if (line == null || !char.IsWhiteSpace(line[0]))
+						{
+							if (sheet != null) sheets[sheet] = sprites.ToArray();
+							if (line == null) break;
+							sheet = line.Trim();
+							sprites.Clear();
+							continue;
+						}
+						foreach (string pattern in line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+						{
+							foreach (string name in ExpandName(pattern)) sprites.Add(new Sprite { name = name });
+						}
+					}
+				}
+			}
+			Array found = Array.CreateInstance(type, 0);
+			if (type.IsAssignableFrom(typeof(Sprite)) && sheets.TryGetValue(path, out Sprite[] sheetSprites))
+			{
+				found = Array.CreateInstance(type, sheetSprites.Length);
+				Array.Copy(sheetSprites, found, sheetSprites.Length);
+			}
+			return found;
+		}
+
+		/// <summary>"cat_{1..2}_{a,b}" gives cat_1_a, cat_1_b, cat_2_a, cat_2_b; {a..b} keeps the digits of a.</summary>
+		static IEnumerable<string> ExpandName(string pattern)
+		{
+			int open = pattern.IndexOf('{');
+			if (open < 0)
+			{
+				yield return pattern;
+				yield break;
+			}
+			int close = pattern.IndexOf('}', open);
+			string choices = pattern.Substring(open + 1, close - open - 1);
+			List<string> parts = new List<string>();
+			int dots = choices.IndexOf("..");
+			if (dots < 0) parts.AddRange(choices.Split(','));
+			else
+			{
+				string first = choices.Substring(0, dots);
+				for (int i = int.Parse(first); i <= int.Parse(choices.Substring(dots + 2)); i++) parts.Add(i.ToString().PadLeft(first.Length, '0'));
+			}
+			foreach (string part in parts)
+			{
+				foreach (string rest in ExpandName(pattern.Substring(close + 1))) yield return pattern.Substring(0, open) + part + rest;
+			}
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()
