@@ -103,6 +103,25 @@ namespace Player
 			return true;
 		}
 
+		/// <summary>A swipe as the code reads it: press on the object, the pointer crosses the screen from left to right over the seconds (one step a frame), release.</summary>
+		public bool Swipe(string path, float seconds)
+		{
+			GameObject target = Find(path);
+			if (target == null || !target.activeInHierarchy) return false;
+			int frames = Math.Max(1, (int)Math.Round(seconds / FrameStep));
+			Input.mousePosition = new Vector3(0, dornetroUnityPlugin3.getScreenHeight() / 2f, 0);
+			target.SendMessage("OnPress", true);
+			for (int i = 1; i <= frames; i++)
+			{
+				Input.mousePosition = new Vector3(dornetroUnityPlugin3.getScreenWidth() * (float)i / frames, dornetroUnityPlugin3.getScreenHeight() / 2f, 0);
+				Frame();
+			}
+			if (target == null) return true;
+			target.SendMessage("OnPress", false);
+			Frame();
+			return true;
+		}
+
 		public void Pause()
 		{
 			Engine.Pause(true);

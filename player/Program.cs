@@ -5,7 +5,8 @@ namespace Player
 {
 	/// <summary>
 	/// The start: runs the game from BootScene and reads commands from standard input, one a line:
-	/// wait SECONDS, tap PATH, hold PATH SECONDS, show, pause, resume, quit.
+	/// wait SECONDS, tap PATH, hold PATH SECONDS, swipe PATH SECONDS, show, pause, resume, quit,
+	/// server stop|start (the game-server stand-in goes down or comes back on the same port).
 	/// Options: --data DIR (save folder, default ./save), --debug, --seed N.
 	/// </summary>
 	public static class Program
@@ -49,6 +50,10 @@ namespace Player
 						int space = rest.LastIndexOf(' ');
 						if (space < 0 || !host.Hold(rest.Substring(0, space), float.Parse(rest.Substring(space + 1), CultureInfo.InvariantCulture))) Console.WriteLine("no active object at " + rest);
 						break;
+					case "swipe":
+						int at = rest.LastIndexOf(' ');
+						if (at < 0 || !host.Swipe(rest.Substring(0, at), float.Parse(rest.Substring(at + 1), CultureInfo.InvariantCulture))) Console.WriteLine("no active object at " + rest);
+						break;
 					case "show":
 						Console.Write(host.Show());
 						break;
@@ -57,6 +62,9 @@ namespace Player
 						break;
 					case "resume":
 						host.Resume();
+						break;
+					case "server":
+						if (rest == "stop") host.server.Stop(); else host.server.Start();
 						break;
 					case "quit":
 						host.Quit();

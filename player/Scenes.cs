@@ -187,6 +187,15 @@ namespace Player
 				{
 					farm.Find("Scroll/Sizer/SuperBigSoil/SuperBigSoil_" + i).gameObject.AddComponent<SuperBigPlantController>();
 				}
+				// BigMashroomManager counts the mushrooms of a bed by its children; each bed holds
+				// 30 spots (0 to 29, as DebugHelper harvests them).
+				foreach (string bed in new[] { "BigMashroom", "BigBambooShoot", "BigSerebuMashroom" })
+				{
+					for (int i = 1; i <= 30; i++)
+					{
+						farm.Find("Scroll/Sizer/" + bed + "/BigMashrooms/" + i).gameObject.AddComponent<BigMashroomController>();
+					}
+				}
 			} },
 			// BattleManager calls the static StageNumberEffectController.EffectStart, which uses
 			// what the component's Awake keeps.
@@ -227,6 +236,9 @@ namespace Player
 				GameObject layout = Child(layoutRoot.transform, name);
 				layout.AddComponent(controller);
 				layout.SetActive(false);
+				// GlobalLayoutController.OnActiveLayout hides all its children before it looks up
+				// the server-error buttons, so the overlay is there to be hidden.
+				if (controller == typeof(GlobalLayoutController)) Child(layout.transform, "ServerError");
 			}
 			if (extras.ContainsKey(sceneName))
 			{

@@ -83,13 +83,13 @@ public class StageSetting
     /// </summary>
     private static Dictionary<int, StageSettingBase> stageSettings = new Dictionary<int, StageSettingBase>()
     {
-	{1, new StageSettingBase(){backgroundImageName="Forest_BG/Sky", normalBGM="Common_1", bossBGM="Common_1", enemyHpBase=200000, bossHpBase=400000,
+	{1, new StageSettingBase(){backgroundImageName="Forest_BG/Sky", clearBonusType="gold", clearBonusValue="10000", normalBGM="Common_1", bossBGM="Common_1", enemyHpBase=200000, bossHpBase=400000,
 	    enemyOrder=new int[]{1}, enemySettings=new Dictionary<int, EnemySettingBase>(),
 	    bossSetting=new EnemySettingBase(){SSFileName="Forest_Boss_1", hpMagnification=20,
 		damageItemCountMin=25, damageItemCountMax=50, deadItemCountMin=200, deadItemCountMax=350,
 		deadBigPlantSeedId="1_1_3", deadBigPlantSeedCount=1}
 	}},
-	{2, new StageSettingBase(){backgroundImageName="Flower_BG/Sky", normalBGM="Common_2", bossBGM="Common_1", enemyHpBase=200000, bossHpBase=400000,
+	{2, new StageSettingBase(){backgroundImageName="Flower_BG/Sky", clearBonusType="girl", clearBonusValue="3", normalBGM="Common_2", bossBGM="Common_1", enemyHpBase=200000, bossHpBase=400000,
 	    enemyOrder=new int[]{2,4,1,2,4,1,3},
 	    enemySettings=new Dictionary<int, EnemySettingBase>()
 	    {
@@ -110,7 +110,7 @@ public class StageSetting
 		damageItemCountMin=25, damageItemCountMax=50, deadItemCountMin=400, deadItemCountMax=650,
 		deadBigPlantSeedId="1_2_4", deadBigPlantSeedCount=1}
 	}},
-	{3, new StageSettingBase(){backgroundImageName="Rock_BG/EvningSky", normalBGM="Common_2", bossBGM="Common_6", enemyHpBase=200000, bossHpBase=400000,
+	{3, new StageSettingBase(){backgroundImageName="Rock_BG/EvningSky", clearBonusType="gold", clearBonusValue="50000", normalBGM="Common_2", bossBGM="Common_6", enemyHpBase=200000, bossHpBase=400000,
 	    enemyOrder=new int[]{1,3,2,1,2,1,4},
 	    enemySettings=new Dictionary<int, EnemySettingBase>()
 	    {
@@ -131,7 +131,7 @@ public class StageSetting
 		damageItemCountMin=45, damageItemCountMax=75, deadItemCountMin=600, deadItemCountMax=900,
 		deadBigPlantSeedId="1_3_5", deadBigPlantSeedCount=2}
 	}},
-	{4, new StageSettingBase(){backgroundImageName="Seremonia_BG/Ceremonia_BG", normalBGM="Common_5", bossBGM="Common_6", enemyHpBase=300000, bossHpBase=600000,
+	{4, new StageSettingBase(){backgroundImageName="Seremonia_BG/Ceremonia_BG", clearBonusType="girl", clearBonusValue="9", normalBGM="Common_5", bossBGM="Common_6", enemyHpBase=300000, bossHpBase=600000,
 	    enemyOrder=new int[]{2,1,3,2,4,3},
 	    enemySettings=new Dictionary<int, EnemySettingBase>()
 	    {
@@ -152,7 +152,7 @@ public class StageSetting
 		damageItemCountMin=50, damageItemCountMax=80, deadItemCountMin=900, deadItemCountMax=1000,
 		deadBigPlantSeedId="1_4_6", deadBigPlantSeedCount=3}
 	}},
-	{5, new StageSettingBase(){backgroundImageName="Mushroom_BG/Sky", normalBGM="Common_4", bossBGM="Common_6", enemyHpBase=350000, bossHpBase=700000,
+	{5, new StageSettingBase(){backgroundImageName="Mushroom_BG/Sky", clearBonusType="gold", clearBonusValue="100000", normalBGM="Common_4", bossBGM="Common_6", enemyHpBase=350000, bossHpBase=700000,
 	    enemyOrder=new int[]{3,2,4,3,1,4,4},
 	    enemySettings=new Dictionary<int, EnemySettingBase>()
 	    {
@@ -173,7 +173,7 @@ public class StageSetting
 		damageItemCountMin=50, damageItemCountMax=80, deadItemCountMin=900, deadItemCountMax=1000,
 		deadBigPlantSeedId="1_5_6", deadBigPlantSeedCount=3}
 	}},
-	{6, new StageSettingBase(){backgroundImageName="Nature_BG/Sky", normalBGM="Common_3", bossBGM="Common_6", enemyHpBase=350000, bossHpBase=700000,
+	{6, new StageSettingBase(){backgroundImageName="Nature_BG/Sky", clearBonusType="girl", clearBonusValue="10", normalBGM="Common_3", bossBGM="Common_6", enemyHpBase=350000, bossHpBase=700000,
 	    enemyOrder=new int[]{2,3,1,4,2,3,2},
 	    enemySettings=new Dictionary<int, EnemySettingBase>()
 	    {

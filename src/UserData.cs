@@ -207,8 +207,8 @@ public class UserData {
 
     /// <summary>
     /// Saying the same name or an empty name counts as success without any request. Longer names
-    /// are cut to 10 characters, and the name is changed locally before the server answers, so it
-    /// stays changed even if the request fails.
+    /// are cut to 10 characters. The name changes locally once the server has taken it, so a retry
+    /// after a failed request sends it again.
     /// </summary>
     public static void Rename(string newName, System.Action successAction, System.Action errorAction)
     {
@@ -229,13 +229,12 @@ public class UserData {
             newName = newName.Substring(0, 10);
         }
 
-        userName = newName;
-
         // The name is placed into the JSON text unescaped, so a quote or backslash in it changes
         // the request body.
-        LGS.APIRequestStringDictionary("base_api/user_login.php", "{\"uuid\":\"" + Globals.UUID + "\",\"name\":\"" + GetUserName() + "\",\"rename_flag\":\"1\",\"deviceId\":\"" + Globals.DeviceId + "\"}",
+        LGS.APIRequestStringDictionary("base_api/user_login.php", "{\"uuid\":\"" + Globals.UUID + "\",\"name\":\"" + newName + "\",\"rename_flag\":\"1\",\"deviceId\":\"" + Globals.DeviceId + "\"}",
             "KEY1", "KEY2", "KEY3", "KEY4", 2, 2.0f, delegate (Dictionary<string, string> s)
             {
+                userName = newName;
                 successAction.Invoke();
             }, delegate()
             {

@@ -84,16 +84,24 @@ namespace UnityEngine
 			Time.deltaTime = frameStep;
 			Time.time += frameStep;
 			Time.frameCount++;
-			List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-			foreach (GameObject root in roots.ToArray()) Collect(root, behaviours);
-			foreach (MonoBehaviour b in behaviours)
+			// Behaviours that a Start activates are started too before any Update, as Unity does.
+			List<MonoBehaviour> behaviours;
+			bool starting;
+			do
 			{
-				if (!b.started && b.isActiveAndEnabled && !b.isDestroyed)
+				behaviours = new List<MonoBehaviour>();
+				foreach (GameObject root in roots.ToArray()) Collect(root, behaviours);
+				starting = false;
+				foreach (MonoBehaviour b in behaviours)
 				{
-					b.started = true;
-					Message(b, "Start", null);
+					if (!b.started && b.isActiveAndEnabled && !b.isDestroyed)
+					{
+						b.started = true;
+						starting = true;
+						Message(b, "Start", null);
+					}
 				}
-			}
+			} while (starting);
 			foreach (MonoBehaviour b in behaviours)
 			{
 				if (b.started && b.isActiveAndEnabled && !b.isDestroyed) Message(b, "Update", null);

@@ -1,0 +1,92 @@
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ShopShelfTests
+	{
+		private const string MainShop = "LayoutRoot/Layout_Farm/Scroll/Sizer/MainShop/ImagePrefab/MainShop1Image(Clone)/ClickTarget";
+
+		/// <summary>A development build's debug room: taps each button, then back to the farm.</summary>
+		internal static void DebugRoom(GameRun run, params string[] buttons)
+		{
+			Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
+			run.host.Wait(5f);
+			Assert.True(run.host.Tap("LayoutRoot/Layout_Menu/ButtonDebug"));
+			run.host.Wait(1f);
+			foreach (string button in buttons)
+			{
+				Assert.True(run.host.Tap("LayoutRoot/Layout_DebugRoom/" + button));
+				run.host.Wait(1f);
+			}
+			Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_1"));
+			run.host.Wait(5f);
+		}
+
+		/// <summary>Taps the main shop until its shelves open; a tap with takings first collects them.</summary>
+		internal static void OpenShelves(GameRun run)
+		{
+			for (int i = 0; i < 2 && !run.Active("LayoutRoot/Layout_ItemSelect"); i++)
+			{
+				Assert.True(run.host.Tap(MainShop));
+				run.host.Wait(2f);
+			}
+			Assert.True(run.Active("LayoutRoot/Layout_ItemSelect"));
+		}
+
+		[Fact]
+		public void StockAShelfFillItReleaseItAndBuyShelfThree()
+		{
+			using (GameRun run = new GameRun(debug: true))
+			{
+				run.LogIn();
+				DebugRoom(run, "AllFood", "BottomMenuOpen");
+				OpenShelves(run);
+
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/Item/Item_1/ItemSelect_ListDish"));
+				run.host.Wait(1f);
+				Assert.True(run.Active("LayoutRoot/Layout_ItemSelectList"));
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelectList/Scroll/ListParent/List_1/ClickTarget"));
+				run.host.Wait(0.5f);
+				int item = (int)run.Call("UserData", "Farm_GetMainShopShelfItem", 1);
+				Assert.NotEqual(0, item);
+				Assert.Equal(run.Call("UserData", "GetFoodItemCount", item), run.Call("UserData", "Farm_GetMainShopShelfStockCount", 1));
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelectList/Fukidashi/ItemSelectList_ButtonDone"));
+				run.host.Wait(1f);
+				Assert.True(run.Active("LayoutRoot/Layout_ItemSelect"));
+
+				// Shelf 3 costs 20,000 gold: short of it, the "not enough gold" popup and nothing bought.
+				long gold = (long)run.Call("UserData", "GetGoldCount");
+				Assert.True(gold < 20000);
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/Hako/Hako_3"));
+				run.host.Wait(1f);
+				Assert.True(run.host.Tap("LayoutRoot/Popup_NewShelf/Alpha/Contents/Popup_NewShelf_Button"));
+				run.host.Wait(1f);
+				Assert.True(run.Active("LayoutRoot/GlobalLayout/GoldTarinai"));
+				Assert.False((bool)run.Call("UserData", "Farm_IsUsefulShelf", 3));
+				Assert.Equal(gold, run.Call("UserData", "GetGoldCount"));
+				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/GoldTarinai/Alpha/Small/PopUp_Peke"));
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/Header/ButtonBack"));
+				run.host.Wait(1f);
+
+				// More food and gold, then back at the shelves.
+				DebugRoom(run, "AllFood", "GoldGet");
+				OpenShelves(run);
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/ItemSelect_ButtonMax"));
+				Assert.Equal(item, run.Call("UserData", "Farm_GetMainShopShelfItem", 1));
+				Assert.True((int)run.Call("UserData", "GetFoodItemCount", item) > 100);
+				Assert.Equal(run.Call("UserData", "GetFoodItemCount", item), run.Call("UserData", "Farm_GetMainShopShelfStockCount", 1));
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/Item/Item_1/ItemSelect_ListButtonRelease"));
+				Assert.Equal(0, run.Call("UserData", "Farm_GetMainShopShelfItem", 1));
+
+				gold = (long)run.Call("UserData", "GetGoldCount");
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/Hako/Hako_3"));
+				run.host.Wait(1f);
+				Assert.True(run.host.Tap("LayoutRoot/Popup_NewShelf/Alpha/Contents/Popup_NewShelf_Button"));
+				run.host.Wait(1f);
+				Assert.Equal(gold - 20000, run.Call("UserData", "GetGoldCount"));
+				Assert.True((bool)run.Call("UserData", "Farm_IsUsefulShelf", 3));
+				Assert.False(run.Active("LayoutRoot/Layout_ItemSelect/Hako/Hako_3"));
+			}
+		}
+	}
+}
