@@ -703,6 +703,7 @@ public class MainShopController : MonoBehaviour
 			}
 			if(!UserData.IsTutorialViewed("MainShopSoldOut_"+i)){
 				if(i==1){
+					UserData.SetTutorialViewed("MainShopSoldOut_1",true);
 					UserData.SetTutorialViewed("ItemSellStart",true);
 					TutorialManager.SetTutorialStart("SoldOut");
 				}

@@ -22,13 +22,17 @@ namespace Game.Tests
 			run.host.Wait(5f);
 		}
 
-		/// <summary>Taps the main shop until its shelves open; a tap with takings first collects them.</summary>
+		/// <summary>
+		/// Taps the main shop until its shelves open: a tap with takings first collects them, a tap
+		/// while the bonus cat is out shows the bonus (closed after its one-second guard).
+		/// </summary>
 		internal static void OpenShelves(GameRun run)
 		{
-			for (int i = 0; i < 2 && !run.Active("LayoutRoot/Layout_ItemSelect"); i++)
+			for (int i = 0; i < 4 && !run.Active("LayoutRoot/Layout_ItemSelect"); i++)
 			{
 				Assert.True(run.host.Tap(MainShop));
 				run.host.Wait(2f);
+				run.host.Tap("LayoutRoot/ItemBonusFullScreen_prefab(Clone)/Alpha");
 			}
 			Assert.True(run.Active("LayoutRoot/Layout_ItemSelect"));
 		}
@@ -86,6 +90,62 @@ namespace Game.Tests
 				Assert.Equal(gold - 20000, run.Call("UserData", "GetGoldCount"));
 				Assert.True((bool)run.Call("UserData", "Farm_IsUsefulShelf", 3));
 				Assert.False(run.Active("LayoutRoot/Layout_ItemSelect/Hako/Hako_3"));
+			}
+		}
+
+		/// <summary>Every sell-out after the first restocking lesson moves the sold-out steps on by one.</summary>
+		[Fact]
+		public void EachSellOutMovesTheSoldOutStepsOn()
+		{
+			using (GameRun run = new GameRun(debug: true))
+			{
+				run.LogIn();
+				DebugRoom(run, "AllFood", "BottomMenuOpen");
+				// Selling opens with stage 1 cleared: the party beats its boss.
+				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_3"));
+				for (int i = 0; i < 20 && !(bool)run.Call("UserData", "IsClearStage", 1); i++) run.host.Wait(30f);
+				run.host.Wait(5f);
+				run.host.Tap("LayoutRoot/Layout_Battle/UI/ClearBonus/Alpha");
+				Assert.True(run.host.Tap("LayoutRoot/Layout_Battle/UI/Button_Back"));
+				run.host.Wait(5f);
+
+				// The shop lesson: two foods on the shelves, back to the farm.
+				for (int i = 0; i < 10 && run.host.Find("LayoutRoot/Story(Clone)/ClickTarget") != null; i++)
+				{
+					run.host.Tap("LayoutRoot/Story(Clone)/ClickTarget");
+					run.host.Wait(1f);
+				}
+				run.host.Tap("LayoutRoot/Popup_Tutorial/Alpha/Contents/Popup_ButtonClose");
+				OpenShelves(run);
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/Item/Item_1/ItemSelect_ListDish"));
+				run.host.Wait(1f);
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelectList/Scroll/ListParent/List_1/ClickTarget"));
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelectList/Scroll/ListParent/List_2/ClickTarget"));
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelectList/Fukidashi/ItemSelectList_ButtonDone"));
+				run.host.Wait(1f);
+				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/ItemSelect_ButtonDone"));
+				run.host.Wait(3f);
+				Assert.True((bool)run.Call("UserData", "IsTutorialViewed", "ItemSellStart"));
+
+				for (int soldOut = 1; soldOut <= 2; soldOut++)
+				{
+					// Ten minutes away sell both shelves out (20 a minute).
+					Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
+					run.host.Wait(600f);
+					Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_1"));
+					run.host.Wait(5f);
+					Assert.Equal(0, run.Call("MainShopController", "GetShelfItemCount"));
+					Assert.True((bool)run.Call("UserData", "IsTutorialViewed", "MainShopSoldOut_" + soldOut));
+					Assert.False((bool)run.Call("UserData", "IsTutorialViewed", "MainShopSoldOut_" + (soldOut + 1)));
+
+					// Restock with the auto-arrange button.
+					OpenShelves(run);
+					run.host.Tap("LayoutRoot/Popup_Tutorial3/Alpha/Contents/Popup_ButtonClose");
+					Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/ItemSelect_ButtonOmakase"));
+					Assert.NotEqual(0, run.Call("MainShopController", "GetShelfItemCount"));
+					Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/ItemSelect_ButtonDone"));
+					run.host.Wait(3f);
+				}
 			}
 		}
 	}
