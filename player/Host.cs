@@ -122,6 +122,15 @@ namespace Player
 			return true;
 		}
 
+		/// <summary>Text typed into the input field at a path (NGUI's UIInput), as the device's keyboard does.</summary>
+		public bool Type(string path, string text)
+		{
+			GameObject target = Find(path);
+			if (target == null || !target.activeInHierarchy) return false;
+			target.GetComponent<UIInput>().value = text;
+			return true;
+		}
+
 		public void Pause()
 		{
 			Engine.Pause(true);

@@ -5,7 +5,7 @@ namespace Player
 {
 	/// <summary>
 	/// The start: runs the game from BootScene and reads commands from standard input, one a line:
-	/// wait SECONDS, tap PATH, hold PATH SECONDS, swipe PATH SECONDS, show, pause, resume, quit,
+	/// wait SECONDS, tap PATH, hold PATH SECONDS, swipe PATH SECONDS, type PATH TEXT, show, pause, resume, quit,
 	/// server stop|start (the game-server stand-in goes down or comes back on the same port).
 	/// Options: --data DIR (save folder, default ./save), --debug, --seed N.
 	/// </summary>
@@ -53,6 +53,10 @@ namespace Player
 					case "swipe":
 						int at = rest.LastIndexOf(' ');
 						if (at < 0 || !host.Swipe(rest.Substring(0, at), float.Parse(rest.Substring(at + 1), CultureInfo.InvariantCulture))) Console.WriteLine("no active object at " + rest);
+						break;
+					case "type":
+						string[] input = rest.Split(' ', 2);
+						if (!host.Type(input[0], input.Length > 1 ? input[1] : "")) Console.WriteLine("no active object at " + input[0]);
 						break;
 					case "show":
 						Console.Write(host.Show());

@@ -148,7 +148,7 @@ public class Layout_Title : L2_LayoutController {
 			TutorialManager.SetTutorialStart("FarmLV5");
 		} else if (		UserData.IsTutorialViewed("Tutorial_FarmLV4_Start") && !UserData.IsTutorialViewed("Tutorial_FarmLV4_End") 	) {
 			TutorialManager.SetTutorialStart("FarmLV4");
-		} else if (		UserData.IsTutorialViewed("Tutorial_FarmLV_3_Start") && !UserData.IsTutorialViewed("Tutorial_AddCharacter_End") 	) {
+		} else if (		UserData.IsTutorialViewed("Tutorial_AddCharacter_Start") && !UserData.IsTutorialViewed("Tutorial_AddCharacter_End") 	) {
 			TutorialManager.SetTutorialStart("AddCharacter");
 		} else if (		UserData.IsTutorialViewed("Tutorial_MainShopTutorial_Start") && !UserData.IsTutorialViewed("Tutorial_MainShopTutorial_End") 	) {
 			TutorialManager.SetTutorialStart("MainShopTutorial");

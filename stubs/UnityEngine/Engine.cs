@@ -30,6 +30,9 @@ namespace UnityEngine
 		/// <summary>Seconds of game time one frame takes.</summary>
 		public static float frameStep = 1f / 30f;
 		internal static string pendingScene;
+		// The clock is counted in double, as Unity does, and handed to Time as float: a float sum of
+		// 1/30 s steps drifts after days of game time and stops moving after about 24 days.
+		private static double clock;
 
 		/// <summary>The root objects now in the scene.</summary>
 		public static GameObject[] Roots
@@ -45,6 +48,7 @@ namespace UnityEngine
 			invokes.Clear();
 			destroyQueue.Clear();
 			pendingScene = null;
+			clock = 0;
 			Time.time = 0;
 			Time.deltaTime = 0;
 			Application.loadedLevelName = "";
@@ -82,7 +86,8 @@ namespace UnityEngine
 		public static void RunFrame()
 		{
 			Time.deltaTime = frameStep;
-			Time.time += frameStep;
+			clock += frameStep;
+			Time.time = (float)clock;
 			Time.frameCount++;
 			// Behaviours that a Start activates are started too before any Update, as Unity does.
 			List<MonoBehaviour> behaviours;
