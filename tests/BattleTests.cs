@@ -16,14 +16,7 @@ namespace Game.Tests
 		static void OpenBattle(GameRun run)
 		{
 			Assert.False(run.Active("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_3"));
-			Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
-			run.host.Wait(3f);
-			Assert.True(run.host.Tap("LayoutRoot/Layout_Menu/ButtonDebug"));
-			run.host.Wait(2f);
-			Assert.True(run.host.Tap("LayoutRoot/Layout_DebugRoom/BottomMenuOpen"));
-			run.host.Wait(2f);
-			Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_3"));
-			run.host.Wait(3f);
+			run.DebugRoom(3, "BottomMenuOpen");
 			Assert.Equal("BattleScene", run.Scene);
 		}
 

@@ -30,7 +30,7 @@ namespace Game.Tests
 			using (GameRun run = new GameRun(debug: true))
 			{
 				run.LogIn();
-				ShopShelfTests.DebugRoom(run, "AllFood", "BottomMenuOpen");
+				run.DebugRoom(1, "AllFood", "BottomMenuOpen");
 				ShopShelfTests.OpenShelves(run);
 				// The dearest food first: item 14, its first bonus 52,000 gold at 100 sold.
 				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/Item/Item_1/ItemSelect_ListDish"));

@@ -34,10 +34,7 @@ namespace Game.Tests
 		/// <summary>Taps the debug room's buttons, then tab 2.</summary>
 		static void DebugRoomThenPowerUp(GameRun run, params string[] buttons)
 		{
-			Tap(run, "LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7", 5f);
-			Tap(run, "LayoutRoot/Layout_Menu/ButtonDebug");
-			foreach (string button in buttons) Tap(run, "LayoutRoot/Layout_DebugRoom/" + button);
-			Tap(run, "LayoutRoot/GlobalLayout/BottomButtons/BottomButton_2", 5f);
+			run.DebugRoom(2, buttons);
 			Assert.True(run.Active("LayoutRoot/Layout_PowerUp"));
 		}
 

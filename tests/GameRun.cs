@@ -54,6 +54,25 @@ namespace Game.Tests
 			host.Wait(30f);
 		}
 
+		/// <summary>
+		/// A development build's debug room (tab 7, then ButtonDebug): taps each of its buttons,
+		/// then the bottom tab given (1 Farm ... 7 Menu).
+		/// </summary>
+		public void DebugRoom(int thenTab, params string[] buttons)
+		{
+			Assert.True(host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
+			host.Wait(5f);
+			Assert.True(host.Tap("LayoutRoot/Layout_Menu/ButtonDebug"));
+			host.Wait(2f);
+			foreach (string button in buttons)
+			{
+				Assert.True(host.Tap("LayoutRoot/Layout_DebugRoom/" + button), button);
+				host.Wait(1f);
+			}
+			Assert.True(host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_" + thenTab));
+			host.Wait(5f);
+		}
+
 		/// <summary>Whether the object at a path from a scene root is there and active.</summary>
 		public bool Active(string path)
 		{

@@ -10,14 +10,7 @@ namespace Game.Tests
 		// Tab 7 -> menu -> debug room, a button there, back to the station 猫の里 through tab 5.
 		static void DebugRoomThenStation(GameRun run, string button)
 		{
-			Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
-			run.host.Wait(5f);
-			Assert.True(run.host.Tap("LayoutRoot/Layout_Menu/ButtonDebug"));
-			run.host.Wait(2f);
-			Assert.True(run.host.Tap("LayoutRoot/Layout_DebugRoom/" + button));
-			run.host.Wait(2f);
-			Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_5"));
-			run.host.Wait(5f);
+			run.DebugRoom(5, button);
 			Assert.True(run.host.Tap("LayoutRoot/Layout_PropertyShop/Map/ClickTarget_Hokkaido"));
 			run.host.Wait(2f);
 			Assert.True(run.host.Tap("LayoutRoot/Layout_PropertyArea/Scroll/ListParent/List_1/PropertyArea_ListBaseTop"));

@@ -39,10 +39,7 @@ namespace Game.Tests
 			GameRun run = new GameRun(debug: true);
 			run.LogIn();
 			Assert.False(run.Active("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_4"));
-			Tap(run, "LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7", 3f);
-			Tap(run, "LayoutRoot/Layout_Menu/ButtonDebug");
-			Tap(run, "LayoutRoot/Layout_DebugRoom/BottomMenuOpen");
-			Tap(run, "LayoutRoot/GlobalLayout/BottomButtons/BottomButton_4", 5f);
+			run.DebugRoom(4, "BottomMenuOpen");
 			Assert.Equal("RaidBossScene", run.Scene);
 			return run;
 		}
@@ -213,10 +210,7 @@ namespace Game.Tests
 				using (GameRun second = new GameRun(debug: true, serverUrl: (string)run.host.server.Url))
 				{
 					second.LogIn();
-					Tap(second, "LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7", 3f);
-					Tap(second, "LayoutRoot/Layout_Menu/ButtonDebug");
-					Tap(second, "LayoutRoot/Layout_DebugRoom/BottomMenuOpen");
-					Tap(second, "LayoutRoot/GlobalLayout/BottomButtons/BottomButton_4", 5f);
+					second.DebugRoom(4, "BottomMenuOpen");
 					Tap(second, NameInput + "Input/ButtonOK");
 					Tap(second, NameInput + "Confirm/ButtonOK", 3f);
 					FightOnce(second);

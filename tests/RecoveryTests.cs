@@ -57,13 +57,7 @@ namespace Game.Tests
 				string saveFile = Path.Combine(run.dataDirectory, "PlayerPrefs.txt");
 				run.LogIn();
 				// Gold from the debug room, the bottom menu opened, then a level bought with gold.
-				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
-				run.host.Wait(2f);
-				Assert.True(run.host.Tap("LayoutRoot/Layout_Menu/ButtonDebug"));
-				Assert.True(run.host.Tap("LayoutRoot/Layout_DebugRoom/GoldGet"));
-				Assert.True(run.host.Tap("LayoutRoot/Layout_DebugRoom/BottomMenuOpen"));
-				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_2"));
-				run.host.Wait(2f);
+				run.DebugRoom(2, "GoldGet", "BottomMenuOpen");
 				Assert.True(run.host.Tap("LayoutRoot/Layout_PowerUp/Scroll/ListParent/List_1/Button_LevelUp"));
 				long gold = (long)run.Call("UserData", "GetGoldCount");
 				int level = (int)run.Call("UserData", "GetGirlLevel", 1);

@@ -6,22 +6,6 @@ namespace Game.Tests
 	{
 		private const string MainShop = "LayoutRoot/Layout_Farm/Scroll/Sizer/MainShop/ImagePrefab/MainShop1Image(Clone)/ClickTarget";
 
-		/// <summary>A development build's debug room: taps each button, then back to the farm.</summary>
-		internal static void DebugRoom(GameRun run, params string[] buttons)
-		{
-			Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
-			run.host.Wait(5f);
-			Assert.True(run.host.Tap("LayoutRoot/Layout_Menu/ButtonDebug"));
-			run.host.Wait(1f);
-			foreach (string button in buttons)
-			{
-				Assert.True(run.host.Tap("LayoutRoot/Layout_DebugRoom/" + button));
-				run.host.Wait(1f);
-			}
-			Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_1"));
-			run.host.Wait(5f);
-		}
-
 		/// <summary>
 		/// Taps the main shop until its shelves open: a tap with takings first collects them, a tap
 		/// while the bonus cat is out shows the bonus (closed after its one-second guard).
@@ -43,7 +27,7 @@ namespace Game.Tests
 			using (GameRun run = new GameRun(debug: true))
 			{
 				run.LogIn();
-				DebugRoom(run, "AllFood", "BottomMenuOpen");
+				run.DebugRoom(1, "AllFood", "BottomMenuOpen");
 				OpenShelves(run);
 
 				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/Item/Item_1/ItemSelect_ListDish"));
@@ -73,7 +57,7 @@ namespace Game.Tests
 				run.host.Wait(1f);
 
 				// More food and gold, then back at the shelves.
-				DebugRoom(run, "AllFood", "GoldGet");
+				run.DebugRoom(1, "AllFood", "GoldGet");
 				OpenShelves(run);
 				Assert.True(run.host.Tap("LayoutRoot/Layout_ItemSelect/ItemSelect_ButtonMax"));
 				Assert.Equal(item, run.Call("UserData", "Farm_GetMainShopShelfItem", 1));
@@ -100,7 +84,7 @@ namespace Game.Tests
 			using (GameRun run = new GameRun(debug: true))
 			{
 				run.LogIn();
-				DebugRoom(run, "AllFood", "BottomMenuOpen");
+				run.DebugRoom(1, "AllFood", "BottomMenuOpen");
 				// Selling opens with stage 1 cleared: the party beats its boss.
 				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_3"));
 				for (int i = 0; i < 20 && !(bool)run.Call("UserData", "IsClearStage", 1); i++) run.host.Wait(30f);
