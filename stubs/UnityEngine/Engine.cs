@@ -212,8 +212,10 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A component of a blank object: the references the scene would have set in its fields
-		/// (objects, components, sprites, clips and arrays of them) are blank placeholders; an array
-		/// holds the sheet "object/field" (Resources.LoadSheet), empty unless SpriteSheets.txt lists it.
+		/// (components, sprites, clips and arrays of them) are blank placeholders; an array holds
+		/// the sheet "object/field" (Resources.LoadSheet), empty unless SpriteSheets.txt lists it.
+		/// GameObject and Transform fields stay as they are: the game sets those to objects of its
+		/// own hierarchy, and one it leaves unset is null, as in Unity.
 		/// </summary>
 		internal static void FillBlankReferences(Component c)
 		{
@@ -224,7 +226,7 @@ namespace UnityEngine
 					if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(c) != null) continue;
 					Type type = f.FieldType;
 					if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType())) f.SetValue(c, Resources.LoadSheet(c.name + "/" + f.Name, type.GetElementType()));
-					else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Object)) f.SetValue(c, Resources.Load(c.name + "/" + f.Name, type));
+					else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Object) && type != typeof(GameObject) && type != typeof(Transform)) f.SetValue(c, Resources.Load(c.name + "/" + f.Name, type));
 				}
 			}
 		}
