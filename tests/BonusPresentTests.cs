@@ -50,13 +50,13 @@ namespace Game.Tests
 				Assert.True(run.host.Tap(Farm + "/Scroll/Sizer/ItemBonusCatPrefabParent/ItemBonusCatPrefab(Clone)/ClickTarget"));
 				run.host.Wait(1f);
 				Assert.True(run.Active("LayoutRoot/ItemBonusFullScreen_prefab(Clone)"));
-				Assert.Equal("52,000G", run.host.Find("LayoutRoot/ItemBonusFullScreen_prefab(Clone)/Item1/Label2").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("52,000G", run.Label("LayoutRoot/ItemBonusFullScreen_prefab(Clone)/Item1/Label2"));
 				Assert.True(run.host.Tap("LayoutRoot/ItemBonusFullScreen_prefab(Clone)/Button"));
 				run.host.Wait(2f);
 
 				// The server's present arrives in the box; taking it pays the gold.
 				Assert.True(run.Active(PresentBox));
-				Assert.Equal("52,000ゴールド", run.host.Find(PresentBox + "/Scroll/ListParent/List_1/Title").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("52,000ゴールド", run.Label(PresentBox + "/Scroll/ListParent/List_1/Title"));
 				long gold = (long)run.Call("UserData", "GetGoldCount");
 				Assert.True(run.host.Tap(PresentBox + "/Scroll/ListParent/List_1/Button_Get"));
 				run.host.Wait(2f);
@@ -70,8 +70,8 @@ namespace Game.Tests
 				Assert.True(run.host.Tap(Farm + "/Scroll/Sizer/BonusCatObject"));
 				run.host.Wait(1f);
 				Assert.True(run.Active("LayoutRoot/Layout_GotBonusList"));
-				Assert.Equal("" + run.Call("UserData", "GetBonusValue", "farmSaleUp"), run.host.Find("LayoutRoot/Layout_GotBonusList/Total/Farm").GetComponent(run.Type("UILabel")).text);
-				Assert.Equal("牧場収入UP +1%", run.host.Find("LayoutRoot/Layout_GotBonusList/Scroll/ListParent/List_1/Detail").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("" + run.Call("UserData", "GetBonusValue", "farmSaleUp"), run.Label("LayoutRoot/Layout_GotBonusList/Total/Farm"));
+				Assert.Equal("牧場収入UP +1%", run.Label("LayoutRoot/Layout_GotBonusList/Scroll/ListParent/List_1/Detail"));
 				Assert.True(run.host.Tap("LayoutRoot/Layout_GotBonusList/Button_Back"));
 				run.host.Wait(2f);
 
@@ -81,7 +81,7 @@ namespace Game.Tests
 				Assert.True(run.host.Tap("LayoutRoot/Layout_PropertyShop/Header/PropertyShop_ButtonHas"));
 				run.host.Wait(5f);
 				Assert.True(run.Active("LayoutRoot/Layout_TrainDetail"));
-				Assert.Equal(string.Format("{0:#,0}", run.Call("Property", "TrainGetGold")), run.host.Find("LayoutRoot/Layout_TrainDetail/GoldAtOneDay").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal(string.Format("{0:#,0}", run.Call("Property", "TrainGetGold")), run.Label("LayoutRoot/Layout_TrainDetail/GoldAtOneDay"));
 
 				// A new start learns the bonus from the server: item 14's next bonus is its second.
 				run.host.Pause();
@@ -129,7 +129,7 @@ namespace Game.Tests
 					run.host.Wait(2f);
 					Assert.Equal(gold + 10000, run.Call("UserData", "GetGoldCount"));
 					Assert.True((bool)run.Call("UserData", "IsPossessedGirl", "CandySakura"));
-					Assert.Equal("2個のプレゼントを受け取りました！", run.host.Find("LayoutRoot/Popup_GetPresent/Alpha/Contents/Label").GetComponent(run.Type("UILabel")).text);
+					Assert.Equal("2個のプレゼントを受け取りました！", run.Label("LayoutRoot/Popup_GetPresent/Alpha/Contents/Label"));
 					Assert.True(run.Active(PresentBox + "/Scroll/NoPresent"));
 					run.host.Pause();
 				}
@@ -146,7 +146,7 @@ namespace Game.Tests
 					Assert.True(run.host.Tap(PresentBox + "/Scroll/ListParent/List_1/Button_Get"));
 					run.host.Wait(2f);
 					Assert.Equal(medals + 10, run.Call("UserData", "GetMedalCount"));
-					Assert.Equal("1個のプレゼントを受け取りました！", run.host.Find("LayoutRoot/Popup_GetPresent/Alpha/Contents/Label").GetComponent(run.Type("UILabel")).text);
+					Assert.Equal("1個のプレゼントを受け取りました！", run.Label("LayoutRoot/Popup_GetPresent/Alpha/Contents/Label"));
 				}
 			}
 		}

@@ -116,7 +116,7 @@ namespace Game.Tests
 				dynamic[] wednesday = Lineup(run, 3);
 				for (int i = 0; i < 5; i++)
 				{
-					Assert.Equal((string)wednesday[i].name, (string)run.host.Find(AddCharacter + "List_" + (i + 1) + "/Camera18/Name").GetComponent(run.Type("UILabel")).text);
+					Assert.Equal((string)wednesday[i].name, run.Label(AddCharacter + "List_" + (i + 1) + "/Camera18/Name"));
 				}
 				Assert.Equal("1", (string)wednesday[2].girlId);
 				int price = wednesday[2].price;
@@ -142,7 +142,7 @@ namespace Game.Tests
 				Assert.True((bool)run.Call("UserData", "IsPossessedGirl", "1"));
 				Assert.Equal(gold - price, Gold(run));
 				// An owned gold character leaves the lineup.
-				Assert.Equal((string)wednesday[3].name, (string)run.host.Find(AddCharacter + "List_3/Camera18/Name").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal((string)wednesday[3].name, run.Label(AddCharacter + "List_3/Camera18/Name"));
 			}
 		}
 
@@ -161,7 +161,7 @@ namespace Game.Tests
 
 				// No paid currency: refused, and the refusal leads to the paid-currency shop.
 				Tap(run, Ex + "CharaShop_ButtonDia");
-				Assert.Equal("300", run.host.Find(Popup + "Price").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("300", run.Label(Popup + "Price"));
 				Tap(run, Popup + "BattleShop_PopupButton", 2f);
 				Assert.True(run.Active("LayoutRoot/GlobalLayout/DiaTarinai"));
 				Assert.Equal(0, run.Call("UserData", "GetExCharacterLevel", "ExKyouka"));
@@ -178,7 +178,7 @@ namespace Game.Tests
 				Tap(run, Ex + "CharaShop_ButtonDia");
 				Tap(run, Popup + "BattleShop_PopupButton", 2f);
 				Assert.Equal(1, run.Call("UserData", "GetExCharacterLevel", "ExKyouka"));
-				Assert.Equal("500", run.host.Find(Ex + "CharaShop_ButtonDia/Label").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("500", run.Label(Ex + "CharaShop_ButtonDia/Label"));
 				// The spend is the server's: its balance, asked again, is 1100 - 300.
 				run.Call("GentlmanStone", "GetCurrentStoneCount");
 				run.host.Wait(2f);
@@ -258,28 +258,28 @@ namespace Game.Tests
 			{
 				DebugRoomThenPowerUp(run, "BottomMenuOpen");
 				Tap(run, PowerUp + "Header/PowerUp_ButtonMemberEdit");
-				Assert.Equal("2/19", run.host.Find(Members + "Front/NowCount/Label").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("2/19", run.Label(Members + "Front/NowCount/Label"));
 
 				// PrSakura (list index 2, slot 2) leaves the party and comes back.
 				Tap(run, Members + "Scroll/ListParent/List_2/ClickTarget");
 				Assert.Equal(0, run.Call("UserData", "GetBattleMemberGirlListIndex", 2));
-				Assert.Equal("1/19", run.host.Find(Members + "Front/NowCount/Label").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("1/19", run.Label(Members + "Front/NowCount/Label"));
 				Tap(run, Members + "Scroll/ListParent/List_2/ClickTarget");
 				Assert.Equal(2, run.Call("UserData", "GetBattleMemberGirlListIndex", 2));
-				Assert.Equal("2/19", run.host.Find(Members + "Front/NowCount/Label").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("2/19", run.Label(Members + "Front/NowCount/Label"));
 				// The leader cannot be taken out.
 				Tap(run, Members + "Scroll/ListParent/List_1/ClickTarget");
 				Assert.Equal(1, run.Call("UserData", "GetBattleMemberGirlListIndex", 1));
 
 				Tap(run, Members + "Scroll/Header/MemberEdit_ButtonLeaderEdit");
-				Assert.Equal("PrKyouka", run.host.Find(Leaders + "List_1/GirlIcon").GetComponent(run.Type("UISprite")).spriteName);
+				Assert.Equal("PrKyouka", run.Sprite(Leaders + "List_1/GirlIcon"));
 				Assert.True(run.Active(Leaders + "List_1/IsLeader"));
 				Assert.False(run.Active(Leaders + "List_2/IsLeader"));
 				Tap(run, Leaders + "List_2/ClickTarget");
 				Assert.Equal("PrSakura", run.Call("UserData", "GetLeaderGirlId"));
 				Assert.Equal(1, run.Call("UserData", "GetBattleMemberGirlListIndex", 2));
 				// The list is drawn again in party order, the new leader first and marked.
-				Assert.Equal("PrSakura", run.host.Find(Leaders + "List_1/GirlIcon").GetComponent(run.Type("UISprite")).spriteName);
+				Assert.Equal("PrSakura", run.Sprite(Leaders + "List_1/GirlIcon"));
 				Assert.True(run.Active(Leaders + "List_1/IsLeader"));
 				Assert.False(run.Active(Leaders + "List_2/IsLeader"));
 			}

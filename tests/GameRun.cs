@@ -80,6 +80,18 @@ namespace Game.Tests
 			return target != null && target.activeInHierarchy;
 		}
 
+		/// <summary>The text of the label at a path from a scene root.</summary>
+		public string Label(string path)
+		{
+			return host.Find(path).GetComponent(Type("UILabel")).text;
+		}
+
+		/// <summary>The sprite name of the NGUI sprite at a path from a scene root.</summary>
+		public string Sprite(string path)
+		{
+			return host.Find(path).GetComponent(Type("UISprite")).spriteName;
+		}
+
 		public string Scene
 		{
 			get { return (string)Get("UnityEngine.Application", "loadedLevelName"); }

@@ -30,7 +30,7 @@ namespace Game.Tests
 				// the menu shows the name the server sends back.
 				Assert.True(run.host.Tap(Menu + "MenuTop_Rename"));
 				run.host.Wait(2f);
-				Assert.Equal("未設定", Label(run, ReName + "NowName"));
+				Assert.Equal("未設定", run.Label(ReName + "NowName"));
 				Assert.True(run.host.Tap(ReName + "Button_Change"));
 				run.host.Wait(2f);
 				Assert.False(run.Active("LayoutRoot/Popup_RenameDone"));
@@ -40,10 +40,10 @@ namespace Game.Tests
 				Assert.True(run.Active("LayoutRoot/Popup_RenameDone"));
 				Assert.True(run.host.Tap("LayoutRoot/Popup_RenameDone/Alpha/Contents/ButtonOK"));
 				run.host.Wait(1f);
-				Assert.Equal("ねこ", Label(run, ReName + "NowName"));
+				Assert.Equal("ねこ", run.Label(ReName + "NowName"));
 				Assert.True(run.host.Tap(ReName + "Button_Back"));
 				run.host.Wait(2f);
-				Assert.Equal("ねこ", Label(run, Menu + "Name"));
+				Assert.Equal("ねこ", run.Label(Menu + "Name"));
 
 				// Sound off and effects off: each group then offers only the other choice.
 				Assert.True(run.host.Tap(Menu + "MenuTop_Setting"));
@@ -64,15 +64,15 @@ namespace Game.Tests
 				dynamic detail = run.Get("HelpSetting", "helpDetail");
 				Assert.True(run.host.Tap(Menu + "MenuTop_Help"));
 				run.host.Wait(2f);
-				Assert.Equal((string)big[3], Label(run, "LayoutRoot/Layout_Help/Scroll/ListParent/List_3/Label"));
+				Assert.Equal((string)big[3], run.Label("LayoutRoot/Layout_Help/Scroll/ListParent/List_3/Label"));
 				Assert.True(run.host.Tap("LayoutRoot/Layout_Help/Scroll/ListParent/List_3/ListBase"));
 				run.host.Wait(2f);
 				string topic = sub[3][1];
-				Assert.Equal(topic, Label(run, "LayoutRoot/Layout_HelpCategory/Scroll/ListParent/List_1/Label"));
+				Assert.Equal(topic, run.Label("LayoutRoot/Layout_HelpCategory/Scroll/ListParent/List_1/Label"));
 				Assert.True(run.host.Tap("LayoutRoot/Layout_HelpCategory/Scroll/ListParent/List_1/ListBase"));
 				run.host.Wait(2f);
-				Assert.Equal(topic, Label(run, "LayoutRoot/Layout_HelpDetail/Title"));
-				Assert.Equal((string)detail[topic].body, Label(run, "LayoutRoot/Layout_HelpDetail/Scroll/Label"));
+				Assert.Equal(topic, run.Label("LayoutRoot/Layout_HelpDetail/Title"));
+				Assert.Equal((string)detail[topic].body, run.Label("LayoutRoot/Layout_HelpDetail/Scroll/Label"));
 				Assert.True(run.host.Tap("LayoutRoot/Layout_HelpDetail/Header/Button_Back"));
 				run.host.Wait(1f);
 				Assert.True(run.host.Tap("LayoutRoot/Layout_HelpCategory/Scroll/Header/Button_Back"));
@@ -162,9 +162,5 @@ namespace Game.Tests
 			}
 		}
 
-		static string Label(GameRun run, string path)
-		{
-			return (string)run.host.Find(path).GetComponent(run.Type("UILabel")).text;
-		}
 	}
 }

@@ -15,7 +15,7 @@ namespace Game.Tests
 			run.host.Wait(2f);
 			Assert.True(run.host.Tap("LayoutRoot/Layout_PropertyArea/Scroll/ListParent/List_1/PropertyArea_ListBaseTop"));
 			run.host.Wait(2f);
-			Assert.Equal("猫の里", (string)run.host.Find("LayoutRoot/Layout_PropertyList/Scroll/Header/StationName").GetComponent(run.Type("UILabel")).text);
+			Assert.Equal("猫の里", run.Label("LayoutRoot/Layout_PropertyList/Scroll/Header/StationName"));
 		}
 
 		static int Level(GameRun run, string id)
@@ -76,7 +76,7 @@ namespace Game.Tests
 				Assert.Equal(6f, run.Call("UserData", "GetBonusValue", "attackUp"));
 				Assert.Equal(2f, run.Call("UserData", "GetBonusValue", "leaderAttackUp"));
 				Assert.True(run.Active("LayoutRoot/Layout_TrainDetail"));
-				Assert.Equal("600", (string)run.host.Find("LayoutRoot/Layout_TrainDetail/GoldAtOneDay").GetComponent(run.Type("UILabel")).text);
+				Assert.Equal("600", run.Label("LayoutRoot/Layout_TrainDetail/GoldAtOneDay"));
 			}
 		}
 	}

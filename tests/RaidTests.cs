@@ -23,15 +23,7 @@ namespace Game.Tests
 			run.host.Wait(wait);
 		}
 
-		static string Label(GameRun run, string path)
-		{
-			return run.host.Find(path).GetComponent(run.Type("UILabel")).text;
-		}
 
-		static string Sprite(GameRun run, string path)
-		{
-			return run.host.Find(path).GetComponent(run.Type("UISprite")).spriteName;
-		}
 
 		/// <summary>Logged in, tab 4 granted and tapped: the raid top of a first visit.</summary>
 		static GameRun OpenRaid()
@@ -78,34 +70,33 @@ namespace Game.Tests
 				// back clears it again.
 				Tap(run, NameInput + "Input/ButtonOK");
 				Assert.True(run.Active(NameInput + "Confirm/PopupName_Image4"));
-				Assert.NotEqual(string.Empty, Label(run, NameInput + "Confirm/Label"));
+				Assert.NotEqual(string.Empty, run.Label(NameInput + "Confirm/Label"));
 				Tap(run, NameInput + "Confirm/ButtonBack");
-				dynamic input = run.host.Find(NameInput + "Input/Input").GetComponent(run.Type("UIInput"));
-				Assert.Equal(string.Empty, (string)input.value);
+				Assert.Equal(string.Empty, (string)run.host.Find(NameInput + "Input/Input").GetComponent(run.Type("UIInput")).value);
 
 				// Eleven characters are refused; the popup stays on the input step.
-				input.value = "ねこねこねこねこねこね";
+				Assert.True(run.host.Type(NameInput + "Input/Input", "ねこねこねこねこねこね"));
 				Tap(run, NameInput + "Input/ButtonOK");
 				Assert.True(run.Active(NameInput + "Input/PopupName_Image2"));
 				Assert.False(run.Active(NameInput + "Confirm"));
 
-				input.value = " たまねこ ";
+				Assert.True(run.host.Type(NameInput + "Input/Input", " たまねこ "));
 				Tap(run, NameInput + "Input/ButtonOK");
-				Assert.Equal("たまねこ", Label(run, NameInput + "Confirm/Label"));
+				Assert.Equal("たまねこ", run.Label(NameInput + "Confirm/Label"));
 				Tap(run, NameInput + "Confirm/ButtonOK", 3f);
 				Assert.False(run.Active("LayoutRoot/Popup_NameInput"));
 
 				// The boss's period, the team and the points come from the server: a period ends at
 				// 23:59 (Japan) of its seventh day; the first player joins team 0.
 				DateTime end = ((DateTime)run.Call("com.dornetro.unityLibraries.L2+LGS+Time", "GetDateTime")).AddDays(6);
-				Assert.Equal("出現期間：" + end.Month + "月" + end.Day + "日", Label(run, Top + "Header/Date").Substring(0, ("出現期間：" + end.Month + "月" + end.Day + "日").Length));
-				Assert.Equal("たまねこ", Label(run, Top + "Data/UserName"));
-				Assert.Equal("TeamName_0", Sprite(run, Top + "Header/TeamBase/TeamName"));
-				Assert.Equal("0", Label(run, Top + "Data/SelfPoint"));
+				Assert.Equal("出現期間：" + end.Month + "月" + end.Day + "日", run.Label(Top + "Header/Date").Substring(0, ("出現期間：" + end.Month + "月" + end.Day + "日").Length));
+				Assert.Equal("たまねこ", run.Label(Top + "Data/UserName"));
+				Assert.Equal("TeamName_0", run.Sprite(Top + "Header/TeamBase/TeamName"));
+				Assert.Equal("0", run.Label(Top + "Data/SelfPoint"));
 
 				// The stage list: three stages from the server, a full stamina of three, the boss.
 				Tap(run, Top + "Bottom/Button_RaidBoss", 3f);
-				Assert.Equal("ステージ1", Label(run, "LayoutRoot/Layout_RaidBoss/StageList/ListParent/List_1/Name"));
+				Assert.Equal("ステージ1", run.Label("LayoutRoot/Layout_RaidBoss/StageList/ListParent/List_1/Name"));
 				Assert.True(run.Active("LayoutRoot/Layout_RaidBoss/StageList/ListParent/List_1/Button_Go"));
 				Assert.False(run.Active("LayoutRoot/Layout_RaidBoss/StageList/ListParent/List_2/Button_Go"));
 				Assert.True(run.Active("LayoutRoot/Layout_RaidBoss/Header/Stamina/3/Stamina_3"));
@@ -160,8 +151,8 @@ namespace Game.Tests
 				{
 					for (int sub = 1; sub <= 3; sub++) points += (int)setting[stage][sub].getPointCount;
 				}
-				Assert.Equal(string.Format("{0:#,0}", points), Label(run, "LayoutRoot/Layout_RaidBoss/Header/Point"));
-				Assert.Equal("1人が到着", Label(run, "LayoutRoot/Layout_RaidBoss/Header/TouchakuFukidashi/Label"));
+				Assert.Equal(string.Format("{0:#,0}", points), run.Label("LayoutRoot/Layout_RaidBoss/Header/Point"));
+				Assert.Equal("1人が到着", run.Label("LayoutRoot/Layout_RaidBoss/Header/TouchakuFukidashi/Label"));
 				int stamina = Stamina(run);
 
 				// The last boss takes the taps' and the party's damage, which the team's total on
@@ -215,22 +206,22 @@ namespace Game.Tests
 					Tap(second, NameInput + "Confirm/ButtonOK", 3f);
 					FightOnce(second);
 					other = (string)second.Call("UserData", "GetUserName");
-					Assert.Equal("TeamName_1", Sprite(second, Top + "Header/TeamBase/TeamName"));
+					Assert.Equal("TeamName_1", second.Sprite(Top + "Header/TeamBase/TeamName"));
 				}
 
 				// The ranking: both players, most points first, each with their team.
 				Tap(run, Top + "Bottom/Button_Ranking", 3f);
 				string name = (string)run.Call("UserData", "GetUserName");
 				const string List = "LayoutRoot/Layout_RaidBossRanking/Scroll/Rank/ListParent/";
-				Assert.Equal(new[] { name, other }.OrderBy(n => n).ToArray(), new[] { Label(run, List + "List_1/Name"), Label(run, List + "List_2/Name") }.OrderBy(n => n).ToArray());
-				Assert.True(int.Parse(Label(run, List + "List_1/Point").Replace(",", "")) >= int.Parse(Label(run, List + "List_2/Point").Replace(",", "")));
-				Assert.NotEqual(Sprite(run, List + "List_1/ListBase"), Sprite(run, List + "List_2/ListBase"));
-				Assert.Equal("Ranking_ListBase0", Sprite(run, "LayoutRoot/Layout_RaidBossRanking/Scroll/SelfRank/ListBase"));
+				Assert.Equal(new[] { name, other }.OrderBy(n => n).ToArray(), new[] { run.Label(List + "List_1/Name"), run.Label(List + "List_2/Name") }.OrderBy(n => n).ToArray());
+				Assert.True(int.Parse(run.Label(List + "List_1/Point").Replace(",", "")) >= int.Parse(run.Label(List + "List_2/Point").Replace(",", "")));
+				Assert.NotEqual(run.Sprite(List + "List_1/ListBase"), run.Sprite(List + "List_2/ListBase"));
+				Assert.Equal("Ranking_ListBase0", run.Sprite("LayoutRoot/Layout_RaidBossRanking/Scroll/SelfRank/ListBase"));
 
 				// The prizes: the characters of the first and the 1000th place.
 				Tap(run, "LayoutRoot/Layout_RaidBossRanking/Scroll/Ranking_ButtonPrize", 3f);
-				Assert.Equal("PrizeDetail_GirlImage_TrainidolKyouka", Sprite(run, "LayoutRoot/Layout_RaidBossRankingPrize/Scroll/RankingPrizeTop/LeftGirlImage"));
-				Assert.Equal("PrizeDetail_GirlImage_TrainidolSakura", Sprite(run, "LayoutRoot/Layout_RaidBossRankingPrize/Scroll/RankingPrizeTop/RightGirlImage"));
+				Assert.Equal("PrizeDetail_GirlImage_TrainidolKyouka", run.Sprite("LayoutRoot/Layout_RaidBossRankingPrize/Scroll/RankingPrizeTop/LeftGirlImage"));
+				Assert.Equal("PrizeDetail_GirlImage_TrainidolSakura", run.Sprite("LayoutRoot/Layout_RaidBossRankingPrize/Scroll/RankingPrizeTop/RightGirlImage"));
 
 				// A week on, the period is over: the stage list sees the boss change and its popup
 				// restarts the game, whose login hears of the result; the farm shows it.
@@ -252,11 +243,11 @@ namespace Game.Tests
 				Assert.True(rank == 1 || rank == 2);
 				Tap(run, Result + "ClickTarget");
 				Assert.True(run.Active(Result + "Ranking"));
-				Assert.Contains("[fff600]" + rank + "[ffffff]", Label(run, Result + "Ranking/Rank"));
+				Assert.Contains("[fff600]" + rank + "[ffffff]", run.Label(Result + "Ranking/Rank"));
 				Tap(run, Result + "Ranking/Button_PresentBox", 5f);
 				Assert.True(run.Active("LayoutRoot/Layout_PresentBox"));
 				Assert.Equal(won ? 4 : 2, run.Get("Prize", "presentCount"));
-				Assert.Equal("レイドボス ランキング報酬", Label(run, "LayoutRoot/Layout_PresentBox/Scroll/ListParent/List_" + (won ? 3 : 1) + "/Text"));
+				Assert.Equal("レイドボス ランキング報酬", run.Label("LayoutRoot/Layout_PresentBox/Scroll/ListParent/List_" + (won ? 3 : 1) + "/Text"));
 			}
 		}
 	}

@@ -31,7 +31,7 @@ namespace Game.Tests
 				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
 				run.host.Wait(2f);
 				Assert.True(run.host.Tap("LayoutRoot/Layout_Menu/MenuTop_Rename"));
-				run.host.Find("LayoutRoot/Layout_ReName/Input").GetComponent(run.Type("UIInput")).value = "Neko";
+				Assert.True(run.host.Type("LayoutRoot/Layout_ReName/Input", "Neko"));
 				run.host.server.Stop();
 				Assert.True(run.host.Tap("LayoutRoot/Layout_ReName/Button_Change"));
 				run.host.Wait(1f);
