@@ -247,11 +247,9 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-
+		/// <summary>The game keeps its save in PreviewLabs.PlayerPrefs; nothing is stored here to delete.</summary>
 		public static void DeleteAll()
 		{
-			values.Clear();
 		}
 	}
 
