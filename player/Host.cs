@@ -19,6 +19,7 @@ namespace Player
 		private readonly bool debug;
 		private readonly int seed;
 		private readonly string serverUrl;
+		private bool ended;
 
 		/// <summary>serverUrl: a game server that is already running (it outlives the app); else one is started.</summary>
 		public Host(string dataDirectory, bool debug = false, int seed = 0, string serverUrl = null)
@@ -49,11 +50,22 @@ namespace Player
 			Engine.LoadScene("BootScene");
 		}
 
-		/// <summary>One frame; a reply from the server is waited for, so the network takes no game time.</summary>
+		/// <summary>Whether the run is over: quit, or the game called Application.Quit.</summary>
+		public bool Ended
+		{
+			get { return ended; }
+		}
+
+		/// <summary>
+		/// One frame; a reply from the server is waited for, so the network takes no game time.
+		/// A frame in which the game calls Application.Quit is its last: the run ends as on quit.
+		/// </summary>
 		public void Frame()
 		{
+			if (ended) return;
 			com.dornetro.unityLibraries.L2.LGS.WaitForReplies();
 			Engine.RunFrame();
+			if (Application.isQuitting) Quit();
 		}
 
 		public void Wait(float seconds)
@@ -96,7 +108,7 @@ namespace Player
 			if (target == null || !target.activeInHierarchy) return false;
 			target.SendMessage("OnPress", true);
 			Wait(seconds);
-			if (target == null) return true;
+			if (target == null || ended) return true;
 			target.SendMessage("OnPress", false);
 			target.SendMessage("OnClick");
 			Frame();
@@ -116,7 +128,7 @@ namespace Player
 				Input.mousePosition = new Vector3(dornetroUnityPlugin3.getScreenWidth() * (float)i / frames, dornetroUnityPlugin3.getScreenHeight() / 2f, 0);
 				Frame();
 			}
-			if (target == null) return true;
+			if (target == null || ended) return true;
 			target.SendMessage("OnPress", false);
 			Frame();
 			return true;
@@ -144,6 +156,8 @@ namespace Player
 
 		public void Quit()
 		{
+			if (ended) return;
+			ended = true;
 			Engine.Quit();
 			Dispose();
 		}

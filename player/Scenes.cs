@@ -197,6 +197,10 @@ namespace Player
 					}
 				}
 			} },
+			// The first visit's name popup is opened on its input step, whose field is typed into.
+			{ "RaidBossScene", root => {
+				root.Find("Popup_NameInput/Alpha/Contents/Input/Input").gameObject.AddComponent<UIInput>();
+			} },
 			// BattleManager calls the static StageNumberEffectController.EffectStart, which uses
 			// what the component's Awake keeps.
 			{ "BattleScene", root => {

@@ -516,7 +516,7 @@ public class DebugHelper {
 					realGetFoodCount += getFoodThisBattle;
 					getRaidBossPoint += getPointThisBattle;
 
-					if (RaidBossBattleManager.isLastBoss) {
+					if (playingRaidBossStageNumber == 0) {
 						if (!RaidBossBattleManager.isBonusBoss) {
 							PrizeFall (RaidBoss.currentRaidBossGetPrizeAt1Meter [UnityEngine.Random.Range (0, RaidBoss.currentRaidBossGetPrizeAt1Meter.Count)]);
 						} else {
@@ -533,10 +533,11 @@ public class DebugHelper {
 							playingRaidBossSubStageNumber = 1;
 						}
 						// Past the last stage the run drops back to the boss fight, stage 0, and
-						// sends a result at once.
+						// sends a result at once, which ends this round.
 						if (playingRaidBossStageNumber > RaidBoss.stageName.Count) {
 							playingRaidBossStageNumber = 0;
 							RaidBossBattleEnd ();
+							break;
 						}
 						enemyMaxHp = RaidBoss.subStageSetting [playingRaidBossStageNumber] [playingRaidBossSubStageNumber].enemyHp;
 						enemyHp = enemyMaxHp;

@@ -177,6 +177,7 @@ public class FarmManager : L2_MonoBehaviour {
 		PositionActive_Park ();
 		PositionActive_Rail ();
 		TrainCheck ();
+		WildBillCheck ();
 	}
 	private void TrainCheck () {
 		if (StationController.stationLevel == 0) {

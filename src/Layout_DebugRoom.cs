@@ -42,11 +42,11 @@ public class Layout_DebugRoom : L2_LayoutController {
 		});
 		
 		ClickEvent.SetOnClickEvent(Find("FirstStage"), () => {
-			// The stay time is refreshed before the stage and enemy are set to 1, so the jump into
-			// the battle scene starts from a fresh timer.
+			// The stay time is refreshed before stage 1 and its boss (enemy 0, where a new save
+			// starts) are set, so the jump into the battle scene starts from a fresh timer.
 			UserData.UpdateBattleSceneStayTime();
 			UserData.SetPlayingStageNumber(1);
-			UserData.SetPlayingEnemyNumber(1);
+			UserData.SetPlayingEnemyNumber(0);
 			Control.ChangeScene("BattleScene");
 		});
 		

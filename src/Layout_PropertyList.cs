@@ -268,9 +268,6 @@ public class Layout_PropertyList : L2_LayoutController
 				//鉄道路線のレベルアップ　ついでにキャッシュも更新する
 				UserData.Farm_SetPropertyLevel(propertyData.id,propertyData.level + 1);	
 
-				//開始めボーナスのフラグ立て直し
-				Property.KaishimeFlagCaching();
-
 				//バイシュウサウンド
 				l2.Sound.PlaySEAutoChannel((AudioClip)l2.Asset.Load("SE_baisyu_fukatu",typeof(AudioClip)),0.7f);
 				l2.Sound.PlaySEAutoChannel((AudioClip)l2.Asset.Load("SE_baisyu_charlotte",typeof(AudioClip)),0.7f);

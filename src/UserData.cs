@@ -229,9 +229,7 @@ public class UserData {
             newName = newName.Substring(0, 10);
         }
 
-        // The name is placed into the JSON text unescaped, so a quote or backslash in it changes
-        // the request body.
-        LGS.APIRequestStringDictionary("base_api/user_login.php", "{\"uuid\":\"" + Globals.UUID + "\",\"name\":\"" + newName + "\",\"rename_flag\":\"1\",\"deviceId\":\"" + Globals.DeviceId + "\"}",
+        LGS.APIRequestStringDictionary("base_api/user_login.php", "{\"uuid\":\"" + Globals.UUID + "\",\"name\":\"" + JsonEscape(newName) + "\",\"rename_flag\":\"1\",\"deviceId\":\"" + Globals.DeviceId + "\"}",
             "KEY1", "KEY2", "KEY3", "KEY4", 2, 2.0f, delegate (Dictionary<string, string> s)
             {
                 userName = newName;
@@ -241,6 +239,12 @@ public class UserData {
                 Debug.Log("ログイン失敗");
                 errorAction.Invoke();
             });
+    }
+
+    /// <summary>The text as the inside of a JSON string: a backslash or quote is escaped; null is empty.</summary>
+    private static string JsonEscape(string text)
+    {
+        return (text ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"");
     }
 
     ////////////////////  食材の処理 ////////////////////
@@ -1038,10 +1042,12 @@ public class UserData {
 
     public static void Farm_SetPropertyLevel(string propertyId, int setLevel)
     {
-        // Changing any property level rebuilds both property and kaishime bonus caches so
-        // GetBonusValue reflects it at once.
+        // Changing any property level refreshes the stations' buy-out flags, then rebuilds both
+        // property and kaishime bonus caches from them, so GetBonusValue reflects it at once.
         farmDataInt["propertyLevel_" + propertyId] = setLevel;
 
+        //開始めボーナスのフラグ立て直し
+        Property.KaishimeFlagCaching();
         SetPropertyBonusCache();
     }
 
@@ -1628,7 +1634,7 @@ public class UserData {
             return;
         }
 
-        LGS.APIRequestStringDictionary("base_api/user_login.php", "{\"uuid\":\"" + Globals.UUID + "\",\"name\":\"" + GetUserName() + "\",\"deviceId\":\"" + Globals.DeviceId + "\"}",
+        LGS.APIRequestStringDictionary("base_api/user_login.php", "{\"uuid\":\"" + Globals.UUID + "\",\"name\":\"" + JsonEscape(GetUserName()) + "\",\"deviceId\":\"" + Globals.DeviceId + "\"}",
             "KEY1", "KEY2", "KEY3", "KEY4", 2, 2.0f, delegate (Dictionary<string, string> s)
             {
                 // A 0 last-login date means this device has never logged in, so "firstLogin" is

@@ -115,6 +115,13 @@ namespace Game.Tests
 				Assert.True(run.host.Tap(train));
 				Assert.Equal(gold + 100, Gold(run));
 				Assert.Equal(Now(run), run.Call("UserData", "Farm_GetTrainRestartTime"));
+
+				// A bill falls every 1800 s, onto the one free slot: the first bill's, tapped above.
+				int lastFall = (int)run.Call("UserData", "Farm_GetLastBillFallUnixTime");
+				Assert.Equal(0, run.Call("UserData", "Farm_GetWildBillStatus", 1));
+				while (Now(run) < lastFall + 1810) run.host.Wait(60f);
+				Assert.NotEqual(0, run.Call("UserData", "Farm_GetWildBillStatus", 1));
+				Assert.True((int)run.Call("UserData", "Farm_GetLastBillFallUnixTime") >= lastFall + 1800);
 			}
 		}
 

@@ -26,31 +26,34 @@ namespace Game.Tests
 				// Not a debug build: no way into the debug room (J23).
 				Assert.False(run.Active(Menu + "ButtonDebug"));
 
-				// An empty name is refused before any request; a new one goes to the server, and
-				// the menu shows the name the server sends back.
+				// An empty name is refused before any request; a new one, quote and all, goes to the
+				// server, and the menu shows the name the server sends back.
 				Assert.True(run.host.Tap(Menu + "MenuTop_Rename"));
 				run.host.Wait(2f);
 				Assert.Equal("未設定", run.Label(ReName + "NowName"));
 				Assert.True(run.host.Tap(ReName + "Button_Change"));
 				run.host.Wait(2f);
 				Assert.False(run.Active("LayoutRoot/Popup_RenameDone"));
-				Assert.True(run.host.Type(ReName + "Input", " ねこ "));
+				Assert.True(run.host.Type(ReName + "Input", " ね\"こ "));
 				Assert.True(run.host.Tap(ReName + "Button_Change"));
 				run.host.Wait(2f);
 				Assert.True(run.Active("LayoutRoot/Popup_RenameDone"));
 				Assert.True(run.host.Tap("LayoutRoot/Popup_RenameDone/Alpha/Contents/ButtonOK"));
 				run.host.Wait(1f);
-				Assert.Equal("ねこ", run.Label(ReName + "NowName"));
+				Assert.Equal("ね\"こ", run.Label(ReName + "NowName"));
 				Assert.True(run.host.Tap(ReName + "Button_Back"));
 				run.host.Wait(2f);
-				Assert.Equal("ねこ", run.Label(Menu + "Name"));
+				Assert.Equal("ね\"こ", run.Label(Menu + "Name"));
 
-				// Sound off and effects off: each group then offers only the other choice.
+				// Sound off silences the music; sound and effects off: each group then offers only
+				// the other choice.
 				Assert.True(run.host.Tap(Menu + "MenuTop_Setting"));
 				run.host.Wait(2f);
+				Assert.NotNull(run.Call("Sound", "GetPlayingBGM"));
 				Assert.True(run.host.Tap(Setting + "Sound/Setting_ButtonOff_g"));
 				Assert.True(run.host.Tap(Setting + "Effect/Setting_ButtonOff_g"));
 				Assert.True((bool)run.Get("Sound", "mute"));
+				Assert.Null(run.Call("Sound", "GetPlayingBGM"));
 				Assert.False((bool)run.Call("UserData", "Setting_IsEffectEnable"));
 				Assert.True(run.Active(Setting + "Sound/Setting_ButtonOn_g"));
 				Assert.False(run.Active(Setting + "Sound/Setting_ButtonOff_g"));
@@ -113,8 +116,9 @@ namespace Game.Tests
 				{
 					again.LogIn();
 					Assert.True((bool)again.Get("Sound", "mute"));
+					Assert.Null(again.Call("Sound", "GetPlayingBGM"));
 					Assert.False((bool)again.Call("UserData", "Setting_IsEffectEnable"));
-					Assert.Equal("ねこ", again.Call("UserData", "GetUserName"));
+					Assert.Equal("ね\"こ", again.Call("UserData", "GetUserName"));
 				}
 			}
 		}
@@ -149,9 +153,23 @@ namespace Game.Tests
 				Assert.Equal("AngelKyouka", run.Call("UserData", "GetGirlListId", 19));
 				Assert.Equal(19, run.Call("UserData", "GetBattleMemberGirlListIndex", 19));
 
-				// Reset wipes the save and quits; the next start is a first boot again.
+				// FirstStage goes back to stage 1's boss, where a new save starts; the party fights it.
+				Assert.True(run.host.Tap(Room + "FirstStage"));
+				run.host.Wait(10f);
+				Assert.Equal("BattleScene", run.Scene);
+				Assert.Equal(1, run.Call("UserData", "GetPlayingStageNumber"));
+				Assert.True((long)run.Call("UserData", "GetCurrentEnemyDamage") > 0);
+				Assert.True(run.host.Tap("LayoutRoot/Layout_Battle/UI/Button_Back"));
+				run.host.Wait(5f);
+				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
+				run.host.Wait(5f);
+				Assert.True(run.host.Tap(Menu + "ButtonDebug"));
+				run.host.Wait(2f);
+
+				// Reset wipes the save and quits: the run ends; the next start is a first boot again.
 				Assert.True(run.host.Tap(Room + "Reset"));
-				Assert.True((bool)run.Get("UnityEngine.Application", "isQuitting"));
+				Assert.True((bool)run.host.Ended);
+				run.host.server.Start();
 				using (GameRun again = new GameRun(run.dataDirectory, serverUrl: (string)run.host.server.Url))
 				{
 					again.host.Wait(3f);

@@ -59,6 +59,9 @@ namespace Game.Tests
 				Assert.Equal(1, Level(run, "IshikiTakai_Manekineko"));
 				Assert.True(run.Active("LayoutRoot/Layout_PropertyList/KaishimeBonus/KaishimeBonus_ButtonOK"));
 				Assert.True(run.host.Tap("LayoutRoot/Layout_PropertyList/KaishimeBonus/KaishimeBonus_ButtonOK"));
+				// The bonuses count at once: attackUp 1 (銭湯) + 5 (buy-out), leaderAttackUp 2.
+				Assert.Equal(6f, run.Call("UserData", "GetBonusValue", "attackUp"));
+				Assert.Equal(2f, run.Call("UserData", "GetBonusValue", "leaderAttackUp"));
 
 				// The bought property's data and the train income: (28800 + 57600 + 86400) a day per 300 s.
 				dynamic station = ((dynamic)run.Call("PropertySetting", "PropertyListByArea", "Hokkaido"))["猫の里"];
@@ -68,13 +71,11 @@ namespace Game.Tests
 				Assert.False((bool)data.enableLevelUp);
 				Assert.Equal(600L, run.Call("Property", "TrainGetGold"));
 
-				// Leaving the list refreshes the bonuses: attackUp 1 (銭湯) + 5 (buy-out), leaderAttackUp 2.
+				// The train detail, from the area list, shows the train's takings a day.
 				Assert.True(run.host.Tap("LayoutRoot/Layout_PropertyList/Scroll/Header/PropertyShop_ButtonBack"));
 				run.host.Wait(2f);
 				Assert.True(run.host.Tap("LayoutRoot/Layout_PropertyArea/Scroll/Header/PropertyArea_ButtonHas"));
 				run.host.Wait(5f);
-				Assert.Equal(6f, run.Call("UserData", "GetBonusValue", "attackUp"));
-				Assert.Equal(2f, run.Call("UserData", "GetBonusValue", "leaderAttackUp"));
 				Assert.True(run.Active("LayoutRoot/Layout_TrainDetail"));
 				Assert.Equal("600", run.Label("LayoutRoot/Layout_TrainDetail/GoldAtOneDay"));
 			}

@@ -66,19 +66,21 @@ namespace Game.Tests
 			using (GameRun run = OpenRaid())
 			{
 				Assert.True(run.Active("LayoutRoot/Popup_NameInput"));
+				// The field takes a name at once. Eleven characters are refused; the popup stays on
+				// the input step.
+				Assert.True(run.host.Type(NameInput + "Input/Input", "ねこねこねこねこねこね"));
+				Tap(run, NameInput + "Input/ButtonOK");
+				Assert.True(run.Active(NameInput + "Input/PopupName_Image2"));
+				Assert.False(run.Active(NameInput + "Confirm"));
+
 				// A blank name is the mistake the code checks: a default name is offered; going
 				// back clears it again.
+				Assert.True(run.host.Type(NameInput + "Input/Input", ""));
 				Tap(run, NameInput + "Input/ButtonOK");
 				Assert.True(run.Active(NameInput + "Confirm/PopupName_Image4"));
 				Assert.NotEqual(string.Empty, run.Label(NameInput + "Confirm/Label"));
 				Tap(run, NameInput + "Confirm/ButtonBack");
 				Assert.Equal(string.Empty, (string)run.host.Find(NameInput + "Input/Input").GetComponent(run.Type("UIInput")).value);
-
-				// Eleven characters are refused; the popup stays on the input step.
-				Assert.True(run.host.Type(NameInput + "Input/Input", "ねこねこねこねこねこね"));
-				Tap(run, NameInput + "Input/ButtonOK");
-				Assert.True(run.Active(NameInput + "Input/PopupName_Image2"));
-				Assert.False(run.Active(NameInput + "Confirm"));
 
 				Assert.True(run.host.Type(NameInput + "Input/Input", " たまねこ "));
 				Tap(run, NameInput + "Input/ButtonOK");
@@ -109,6 +111,19 @@ namespace Game.Tests
 					again.LogIn();
 					Assert.Equal("たまねこ", again.Call("UserData", "GetUserName"));
 				}
+			}
+		}
+
+		[Fact]
+		public void DebugMusouGiriPlaysTheStagesThenTheBossARoundAStaminaPoint()
+		{
+			using (GameRun run = OpenNamedRaid())
+			{
+				Tap(run, Top + "Debug/MusouGiri", 30f);
+				int boss = (int)run.Get("RaidBoss", "currentRaidBossId");
+				Assert.True((bool)run.Call("UserData", "RaidBoss_IsClearSubStage", boss, 3, 3));
+				// Only a round on the boss carries its damage over.
+				Assert.True((int)run.Call("UserData", "RaidBoss_GetCurrentEnemyDamage") > 0);
 			}
 		}
 

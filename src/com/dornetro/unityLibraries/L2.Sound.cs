@@ -11,7 +11,7 @@ namespace com.dornetro.unityLibraries {
 		/// <summary>
 		/// Background music on one player and sound effects on numbered channels. The device has
 		/// no audio output here, so this keeps what plays: a clip counts as playing from its start
-		/// for its length (a looping BGM until it is stopped).
+		/// for its length (a looping BGM until it is stopped), and nothing plays while mute is set.
 		/// </summary>
 		public static class Sound {
 
@@ -23,7 +23,7 @@ namespace com.dornetro.unityLibraries {
 				public float startTime;
 
 				public bool IsPlaying() {
-					if (clip == null) { return false; }
+					if (clip == null || mute) { return false; }
 					return loop || UnityEngine.Time.time < startTime + clip.length;
 				}
 			}
