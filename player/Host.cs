@@ -38,6 +38,8 @@ namespace Player
 			{
 				long startUnix = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 				server.Clock = () => startUnix + (long)Time.realtimeSinceStartup;
+				// The store that paid a purchase is this player's billing stand-in.
+				server.IsPaidPurchase = IAP.IsOwned;
 				server.Start();
 			}
 			Environment.SetEnvironmentVariable("LGS_SERVER_URL", server != null ? server.Url : serverUrl);

@@ -7,7 +7,9 @@ namespace Player
 	/// The start: runs the game from BootScene and reads commands from standard input, one a line:
 	/// wait SECONDS, tap PATH, hold PATH SECONDS, swipe PATH SECONDS, type PATH TEXT, show, pause, resume, quit,
 	/// server stop|start (the game-server stand-in goes down or comes back on the same port).
-	/// Options: --data DIR (save folder, default ./save), --debug, --seed N.
+	/// Options: --data DIR (save folder, default ./save), --debug, --seed N, --server URL (a game
+	/// server already running, which outlives the game; else the player starts one of its own).
+	/// The player ends on quit, at the end of input, or when the game quits.
 	/// </summary>
 	public static class Program
 	{
@@ -16,22 +18,24 @@ namespace Player
 			string data = "save";
 			bool debug = false;
 			int seed = 0;
+			string server = null;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
 				else if (args[i] == "--debug") debug = true;
 				else if (args[i] == "--seed" && i + 1 < args.Length) seed = int.Parse(args[++i], CultureInfo.InvariantCulture);
+				else if (args[i] == "--server" && i + 1 < args.Length) server = args[++i];
 				else
 				{
-					Console.Error.WriteLine("usage: Player [--data DIR] [--debug] [--seed N]");
+					Console.Error.WriteLine("usage: Player [--data DIR] [--debug] [--seed N] [--server URL]");
 					return 2;
 				}
 			}
-			Host host = new Host(data, debug, seed);
+			Host host = new Host(data, debug, seed, server);
 			host.Start();
 			host.Wait(1);
 			string line;
-			while ((line = Console.ReadLine()) != null)
+			while (!host.Ended && (line = Console.ReadLine()) != null)
 			{
 				line = line.Trim();
 				if (line.Length == 0) continue;
@@ -68,7 +72,9 @@ namespace Player
 						host.Resume();
 						break;
 					case "server":
-						if (rest == "stop") host.server.Stop(); else host.server.Start();
+						if (host.server == null) Console.WriteLine("the server is not this player's own (--server)");
+						else if (rest == "stop") host.server.Stop();
+						else host.server.Start();
 						break;
 					case "quit":
 						host.Quit();

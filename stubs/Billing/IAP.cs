@@ -11,6 +11,9 @@
 //       onComplete(true) when an owned product was consumed, false when none was owned.
 //   IAP.queryInventory(string[] productIds, Action<string[]> onComplete)
 //       onComplete(those of productIds that are owned and not yet consumed).
+//   IAP.IsOwned(string productId, string purchaseToken)
+//       whether that token is a paid purchase of that product, not yet consumed (as the store
+//       answers a server that checks a purchase).
 //   IAP.TestOnlyPayNextPurchase()                     for a test's own call only: the next purchase is paid.
 using System;
 using System.Collections.Generic;
@@ -61,6 +64,12 @@ public static class IAP
 			if (owned.ContainsKey(id)) result.Add(id);
 		}
 		onComplete(result.ToArray());
+	}
+
+	public static bool IsOwned(string productId, string purchaseToken)
+	{
+		string token;
+		return owned.TryGetValue(productId, out token) && token == purchaseToken;
 	}
 
 	/// <summary>For a test's own call only: makes the next purchase answer paid.</summary>

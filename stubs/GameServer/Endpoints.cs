@@ -259,10 +259,11 @@ namespace GameServer
 				case "currentStoneCount":
 					return S(user.stones);
 				case "upStone":
-					// A purchase that billing answered paid: its stones are credited once per purchase token.
+					// A purchase that the store confirms as paid: its stones are credited once per purchase token.
 					string token = Field(request, "purchase_token");
-					int count = ProductStoneCount(Field(request, "product_id"));
-					if (token == string.Empty || count <= 0)
+					string productId = Field(request, "product_id");
+					int count = ProductStoneCount(productId);
+					if (token == string.Empty || count <= 0 || IsPaidPurchase == null || !IsPaidPurchase(productId, token))
 					{
 						throw new BadRequest("no purchase");
 					}

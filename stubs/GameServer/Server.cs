@@ -7,6 +7,7 @@
 //   server.Stop();             // a later Start() serves the same state on the same port
 //   server.Maintenance = true; // for a test's own call: server_status answers maintenance
 //   server.Clock = () => ...;  // the server's clock in unix seconds (default: this machine's clock)
+//   server.IsPaidPurchase = (productId, token) => ...; // asks the store; unset, no purchase is credited
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,12 @@ namespace GameServer
 		/// <summary>For a test's own call: server_status answers that the server is in maintenance.</summary>
 		public bool Maintenance { get; set; }
 		public string MaintenanceBody { get; set; } = "ただいまメンテナンス中です。";
+
+		/// <summary>
+		/// The store's answer for a purchase (product id, purchase token): paid and not yet
+		/// consumed. With none set the server has no store to ask and credits no purchase.
+		/// </summary>
+		public Func<string, string, bool> IsPaidPurchase { get; set; }
 
 		/// <summary>The server's clock, unix seconds.</summary>
 		public Func<long> Clock { get; set; } = () => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
