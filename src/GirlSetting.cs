@@ -42,26 +42,47 @@ public partial class GirlSetting
 	};
 
 	/// <summary>
-	/// This table and the two absence-item tables below are keyed by the absence-time rank of a
-	/// character (C, B, A, S; EX characters read "S"). Add or remove a rank in all three together.
-	/// Values are in seconds: 14400 is 4 hours.
+	/// This table and the two absence-item tables below are keyed by a character's absenceTimeRank
+	/// in girlBaseData2, one of the same nine string ids (a lineup character has its own id). The
+	/// two item tables also hold "S", the exCharacterDropItemRank by which EX characters read them.
+	/// Add or remove an id in all three together. Values are in seconds: 14400 is 4 hours.
 	/// </summary>
 	private static Dictionary<string, int> absenceTimeSecondSetting = new Dictionary<string, int>
 	{
 		{
-			"C",
+			"1",
 			14400
 		},
 		{
-			"B",
+			"2",
+			14400
+		},
+		{
+			"3",
 			26400
 		},
 		{
-			"A",
+			"9",
 			115200
 		},
 		{
-			"S",
+			"10",
+			136800
+		},
+		{
+			"14",
+			136800
+		},
+		{
+			"28",
+			244800
+		},
+		{
+			"29",
+			244800
+		},
+		{
+			"37",
 			255600
 		}
 	};
@@ -69,16 +90,40 @@ public partial class GirlSetting
 	private static Dictionary<string, float> absenceItemAt1MinutesSetting = new Dictionary<string, float>
 	{
 		{
-			"C",
+			"1",
 			0.0022f
 		},
 		{
-			"B",
+			"2",
+			0.0022f
+		},
+		{
+			"3",
 			0.004f
 		},
 		{
-			"A",
+			"9",
 			0.0055f
+		},
+		{
+			"10",
+			0.0065f
+		},
+		{
+			"14",
+			0.0065f
+		},
+		{
+			"28",
+			0.011f
+		},
+		{
+			"29",
+			0.011f
+		},
+		{
+			"37",
+			0.012f
 		},
 		{
 			"S",
@@ -89,16 +134,40 @@ public partial class GirlSetting
 	private static Dictionary<string, float> absenceItemMaxSetting = new Dictionary<string, float>
 	{
 		{
-			"C",
+			"1",
 			1.6f
 		},
 		{
-			"B",
+			"2",
+			1.6f
+		},
+		{
+			"3",
 			5.04f
 		},
 		{
-			"A",
+			"9",
 			15.84f
+		},
+		{
+			"10",
+			17.76f
+		},
+		{
+			"14",
+			17.76f
+		},
+		{
+			"28",
+			44.88f
+		},
+		{
+			"29",
+			44.88f
+		},
+		{
+			"37",
+			51.84f
 		},
 		{
 			"S",
@@ -184,20 +253,20 @@ public partial class GirlSetting
 	/// </summary>
 	private static Dictionary<string, GirlSettingBase2> girlBaseData2 = new Dictionary<string, GirlSettingBase2>
 	{
-		{ "PrKyouka", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "C", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
-		{ "PrSakura", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "C", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
-		{ "TrainidolSakura", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "S", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
-		{ "TrainidolKyouka", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "S", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
-		{ "CandySakura", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "A", dropItemRank = "A", priceType = FirstPriceType.Dia, price = new int[] { 0, 300 } } },
-		{ "1", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "C", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
-		{ "2", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "C", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 2000 } } },
-		{ "3", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "B", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 3000 } } },
-		{ "9", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "A", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 10000 } } },
-		{ "10", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "A", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 20000 } } },
-		{ "14", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "A", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 30000 } } },
-		{ "28", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "S", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
-		{ "29", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "S", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
-		{ "37", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "S", dropItemRank = "A", priceType = FirstPriceType.Gold, price = new int[] { 0, 100000 } } }
+		{ "PrKyouka", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "PrSakura", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "TrainidolSakura", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "37", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "TrainidolKyouka", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "37", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "CandySakura", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "9", dropItemRank = "A", priceType = FirstPriceType.Dia, price = new int[] { 0, 300 } } },
+		{ "1", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "2", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "2", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 2000 } } },
+		{ "3", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "3", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 3000 } } },
+		{ "9", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "9", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 10000 } } },
+		{ "10", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "10", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 20000 } } },
+		{ "14", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "14", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 30000 } } },
+		{ "28", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "28", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "29", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "29", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "37", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "37", dropItemRank = "A", priceType = FirstPriceType.Gold, price = new int[] { 0, 100000 } } }
 	};
 
 	private static Dictionary<string, GirlSettingBase> girlBaseData = new Dictionary<string, GirlSettingBase>
