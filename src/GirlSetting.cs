@@ -217,14 +217,94 @@ public partial class GirlSetting
 	/// </summary>
 	public static Dictionary<int, float> battleMemberCountAttackCycleMagnification = new Dictionary<int, float>
 	{
-		{ 1, 1.5f }, { 2, 1.5f }, { 3, 1.5f }, { 4, 1.5f }, { 5, 1.5f }, { 6, 1.5f },
-		{ 7, 1.5f }, { 8, 1.5f }, { 9, 1.5f }, { 10, 1.5f }, { 11, 1.5f }, { 12, 1.5f },
-		{ 13, 1.5f }, { 14, 1.5f }, { 15, 1.5f }, { 16, 1.5f }, { 17, 1.5f }, { 18, 1.5f },
+		{
+			1,
+			1.5f
+		},
+		{
+			2,
+			1.5f
+		},
+		{
+			3,
+			1.5f
+		},
+		{
+			4,
+			1.5f
+		},
+		{
+			5,
+			1.5f
+		},
+		{
+			6,
+			1.5f
+		},
+		{
+			7,
+			1.5f
+		},
+		{
+			8,
+			1.5f
+		},
+		{
+			9,
+			1.5f
+		},
+		{
+			10,
+			1.5f
+		},
+		{
+			11,
+			1.5f
+		},
+		{
+			12,
+			1.5f
+		},
+		{
+			13,
+			1.5f
+		},
+		{
+			14,
+			1.5f
+		},
+		{
+			15,
+			1.5f
+		},
+		{
+			16,
+			1.5f
+		},
+		{
+			17,
+			1.5f
+		},
+		{
+			18,
+			1.5f
+		},
 		{
 			19,
 			1.5f
 		},
-		{ 20, 1.78f }, { 21, 1.78f }, { 22, 1.78f },
+		{
+			20,
+			1.78f
+		},
+		{
+			21,
+			1.78f
+		},
+		{
+			22,
+			1.78f
+		},
 		{
 			23,
 			1.78f
@@ -233,7 +313,10 @@ public partial class GirlSetting
 			24,
 			1.9f
 		},
-		{ 25, 1.9f }
+		{
+			25,
+			1.9f
+		}
 	};
 
 	private static int oddsTotal = 0;
@@ -253,38 +336,80 @@ public partial class GirlSetting
 	/// </summary>
 	private static Dictionary<string, GirlSettingBase2> girlBaseData2 = new Dictionary<string, GirlSettingBase2>
 	{
-		{ "PrKyouka", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
-		{ "PrSakura", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
-		{ "TrainidolSakura", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "37", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
-		{ "TrainidolKyouka", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "37", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
-		{ "CandySakura", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "9", dropItemRank = "A", priceType = FirstPriceType.Dia, price = new int[] { 0, 300 } } },
-		{ "1", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
-		{ "2", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "2", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 2000 } } },
-		{ "3", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "3", dropItemRank = "C", priceType = FirstPriceType.Gold, price = new int[] { 0, 3000 } } },
-		{ "9", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "9", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 10000 } } },
-		{ "10", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "10", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 20000 } } },
-		{ "14", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "14", dropItemRank = "B", priceType = FirstPriceType.Gold, price = new int[] { 0, 30000 } } },
-		{ "28", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "28", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
-		{ "29", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "29", dropItemRank = "S", priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
-		{ "37", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1, levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "37", dropItemRank = "A", priceType = FirstPriceType.Gold, price = new int[] { 0, 100000 } } }
+		{ "PrKyouka", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "PrSakura", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "TrainidolSakura", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "37", dropItemRank = "S",
+			priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "TrainidolKyouka", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "37", dropItemRank = "S",
+			priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "CandySakura", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "9", dropItemRank = "A",
+			priceType = FirstPriceType.Dia, price = new int[] { 0, 300 } } },
+		{ "1", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "1", dropItemRank = "C",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 1000 } } },
+		{ "2", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "2", dropItemRank = "C",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 2000 } } },
+		{ "3", new GirlSettingBase2 { attackPerSecondBase = 1000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "C", attackPerSecondRank = "C", absenceTimeRank = "3", dropItemRank = "C",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 3000 } } },
+		{ "9", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "9", dropItemRank = "B",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 10000 } } },
+		{ "10", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "10", dropItemRank = "B",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 20000 } } },
+		{ "14", new GirlSettingBase2 { attackPerSecondBase = 2000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "B", attackPerSecondRank = "B", absenceTimeRank = "14", dropItemRank = "B",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 30000 } } },
+		{ "28", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "28", dropItemRank = "S",
+			priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "29", new GirlSettingBase2 { attackPerSecondBase = 5000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "S", attackPerSecondRank = "S", absenceTimeRank = "29", dropItemRank = "S",
+			priceType = FirstPriceType.Dia, price = new int[] { 0, 500 } } },
+		{ "37", new GirlSettingBase2 { attackPerSecondBase = 3000, attackCycleSecond = 1f, attackCount = 1,
+			levelUpCostRank = "A", attackPerSecondRank = "A", absenceTimeRank = "37", dropItemRank = "A",
+			priceType = FirstPriceType.Gold, price = new int[] { 0, 100000 } } }
 	};
 
 	private static Dictionary<string, GirlSettingBase> girlBaseData = new Dictionary<string, GirlSettingBase>
 	{
-		{ "PrKyouka", new GirlSettingBase { name = "プリンセスキョウカ", imageTextureName = "PrKyouka", iconTextureName = "PrKyouka_Icon", imageFileName = "PrKyouka", attackEffectName = "princessKyoka_01" } },
-		{ "PrSakura", new GirlSettingBase { name = "プリンセスサクラ", imageTextureName = "PrSakura", iconTextureName = "PrSakura_Icon", imageFileName = "PrSakura", attackEffectName = "princessSakura_01" } },
-		{ "TrainidolSakura", new GirlSettingBase { name = "トレインアイドルサクラ", imageTextureName = "TrainidolSakura", iconTextureName = "TrainidolSakura_Icon", imageFileName = "TrainidolSakura", attackEffectName = "idol_magican" } },
-		{ "TrainidolKyouka", new GirlSettingBase { name = "トレインアイドルキョウカ", imageTextureName = "TrainidolKyouka", iconTextureName = "TrainidolKyouka_Icon", imageFileName = "TrainidolKyouka", attackEffectName = "trainkyouka" } },
-		{ "CandySakura", new GirlSettingBase { name = "キャンディサクラ", imageTextureName = "CandySakura", iconTextureName = "CandySakura_Icon", imageFileName = "CandySakura", attackEffectName = "CandySakura" } },
-		{ "1", new GirlSettingBase { name = "キャラクター1", imageTextureName = "Girl_1", iconTextureName = "Girl_1_Icon", imageFileName = "Girl_1", attackEffectName = "fire01" } },
-		{ "2", new GirlSettingBase { name = "キャラクター2", imageTextureName = "Girl_2", iconTextureName = "Girl_2_Icon", imageFileName = "Girl_2", attackEffectName = "thunder01" } },
-		{ "3", new GirlSettingBase { name = "キャラクター3", imageTextureName = "Girl_3", iconTextureName = "Girl_3_Icon", imageFileName = "Girl_3", attackEffectName = "hammer01" } },
-		{ "9", new GirlSettingBase { name = "キャラクター9", imageTextureName = "Girl_9", iconTextureName = "Girl_9_Icon", imageFileName = "Girl_9", attackEffectName = "wind_anime" } },
-		{ "10", new GirlSettingBase { name = "キャラクター10", imageTextureName = "Girl_10", iconTextureName = "Girl_10_Icon", imageFileName = "Girl_10", attackEffectName = "sword01" } },
-		{ "14", new GirlSettingBase { name = "キャラクター14", imageTextureName = "Girl_14", iconTextureName = "Girl_14_Icon", imageFileName = "Girl_14", attackEffectName = "spear03" } },
-		{ "28", new GirlSettingBase { name = "キャラクター28", imageTextureName = "Girl_28", iconTextureName = "Girl_28_Icon", imageFileName = "Girl_28", attackEffectName = "magical01" } },
-		{ "29", new GirlSettingBase { name = "キャラクター29", imageTextureName = "Girl_29", iconTextureName = "Girl_29_Icon", imageFileName = "Girl_29", attackEffectName = "PinkLaser" } },
-		{ "37", new GirlSettingBase { name = "キャラクター37", imageTextureName = "Girl_37", iconTextureName = "Girl_37_Icon", imageFileName = "Girl_37", attackEffectName = "bazooka01" } }
+		{ "PrKyouka", new GirlSettingBase { name = "プリンセスキョウカ", imageTextureName = "PrKyouka",
+			iconTextureName = "PrKyouka_Icon", imageFileName = "PrKyouka", attackEffectName = "princessKyoka_01" } },
+		{ "PrSakura", new GirlSettingBase { name = "プリンセスサクラ", imageTextureName = "PrSakura",
+			iconTextureName = "PrSakura_Icon", imageFileName = "PrSakura", attackEffectName = "princessSakura_01" } },
+		{ "TrainidolSakura", new GirlSettingBase { name = "トレインアイドルサクラ", imageTextureName = "TrainidolSakura",
+			iconTextureName = "TrainidolSakura_Icon", imageFileName = "TrainidolSakura", attackEffectName = "idol_magican" } },
+		{ "TrainidolKyouka", new GirlSettingBase { name = "トレインアイドルキョウカ", imageTextureName = "TrainidolKyouka",
+			iconTextureName = "TrainidolKyouka_Icon", imageFileName = "TrainidolKyouka", attackEffectName = "trainkyouka" } },
+		{ "CandySakura", new GirlSettingBase { name = "キャンディサクラ", imageTextureName = "CandySakura",
+			iconTextureName = "CandySakura_Icon", imageFileName = "CandySakura", attackEffectName = "CandySakura" } },
+		{ "1", new GirlSettingBase { name = "キャラクター1", imageTextureName = "Girl_1",
+			iconTextureName = "Girl_1_Icon", imageFileName = "Girl_1", attackEffectName = "fire01" } },
+		{ "2", new GirlSettingBase { name = "キャラクター2", imageTextureName = "Girl_2",
+			iconTextureName = "Girl_2_Icon", imageFileName = "Girl_2", attackEffectName = "thunder01" } },
+		{ "3", new GirlSettingBase { name = "キャラクター3", imageTextureName = "Girl_3",
+			iconTextureName = "Girl_3_Icon", imageFileName = "Girl_3", attackEffectName = "hammer01" } },
+		{ "9", new GirlSettingBase { name = "キャラクター9", imageTextureName = "Girl_9",
+			iconTextureName = "Girl_9_Icon", imageFileName = "Girl_9", attackEffectName = "wind_anime" } },
+		{ "10", new GirlSettingBase { name = "キャラクター10", imageTextureName = "Girl_10",
+			iconTextureName = "Girl_10_Icon", imageFileName = "Girl_10", attackEffectName = "sword01" } },
+		{ "14", new GirlSettingBase { name = "キャラクター14", imageTextureName = "Girl_14",
+			iconTextureName = "Girl_14_Icon", imageFileName = "Girl_14", attackEffectName = "spear03" } },
+		{ "28", new GirlSettingBase { name = "キャラクター28", imageTextureName = "Girl_28",
+			iconTextureName = "Girl_28_Icon", imageFileName = "Girl_28", attackEffectName = "magical01" } },
+		{ "29", new GirlSettingBase { name = "キャラクター29", imageTextureName = "Girl_29",
+			iconTextureName = "Girl_29_Icon", imageFileName = "Girl_29", attackEffectName = "PinkLaser" } },
+		{ "37", new GirlSettingBase { name = "キャラクター37", imageTextureName = "Girl_37",
+			iconTextureName = "Girl_37_Icon", imageFileName = "Girl_37", attackEffectName = "bazooka01" } }
 	};
 
 	/// <summary>
@@ -293,12 +418,16 @@ public partial class GirlSetting
 	/// </summary>
 	public static Dictionary<string, GirlSettingBase> exGirlBaseData = new Dictionary<string, GirlSettingBase>
 	{
-		{ "ExKyouka", new GirlSettingBase { name = "EXキョウカ", imageTextureName = "ExKyouka", iconTextureName = "ExKyouka_Icon", imageFileName = "ExKyouka", attackEffectName = "kyouka_su", exAttackCycleSecond = new float[] { 1f, 1f, 1f, 1f }, exAttackCount = new int[] { 1, 1, 1, 1 }, exAttackMagnification = new int[] { 0, 1, 2, 3 }, exAbsenceTimeMinutes = new int[] { 0, 14400, 14400, 14400 } } }
+		{ "ExKyouka", new GirlSettingBase { name = "EXキョウカ", imageTextureName = "ExKyouka",
+			iconTextureName = "ExKyouka_Icon", imageFileName = "ExKyouka", attackEffectName = "kyouka_su",
+			exAttackCycleSecond = new float[] { 1f, 1f, 1f, 1f }, exAttackCount = new int[] { 1, 1, 1, 1 },
+			exAttackMagnification = new int[] { 0, 1, 2, 3 }, exAbsenceTimeMinutes = new int[] { 0, 14400, 14400, 14400 } } }
 	};
 
 	public static Dictionary<string, GirlSettingBase2> exGirlBaseData2 = new Dictionary<string, GirlSettingBase2>
 	{
-		{ "ExKyouka", new GirlSettingBase2 { priceType = FirstPriceType.Dia, price = new int[] { 0, 300, 500, 1000 } } }
+		{ "ExKyouka", new GirlSettingBase2 { priceType = FirstPriceType.Dia,
+			price = new int[] { 0, 300, 500, 1000 } } }
 	};
 
 	/// <summary>
@@ -637,7 +766,10 @@ public partial class GirlSetting
 	private static Dictionary<int, List<DropItemSettingBase>> dropItemSetting = new Dictionary<int, List<DropItemSettingBase>>
 	{
 		{ 1, new List<DropItemSettingBase> { new DropItemSettingBase { odds = 100, itemId = 1 } } },
-		{ 2, new List<DropItemSettingBase> { new DropItemSettingBase { odds = 60, itemId = 1 }, new DropItemSettingBase { odds = 40, itemId = 2 } } },
-		{ 3, new List<DropItemSettingBase> { new DropItemSettingBase { odds = 50, itemId = 1 }, new DropItemSettingBase { odds = 30, itemId = 2 }, new DropItemSettingBase { odds = 20, itemId = 3 } } }
+		{ 2, new List<DropItemSettingBase> { new DropItemSettingBase { odds = 60, itemId = 1 },
+			new DropItemSettingBase { odds = 40, itemId = 2 } } },
+		{ 3, new List<DropItemSettingBase> { new DropItemSettingBase { odds = 50, itemId = 1 },
+			new DropItemSettingBase { odds = 30, itemId = 2 },
+			new DropItemSettingBase { odds = 20, itemId = 3 } } }
 	};
 }
