@@ -59,7 +59,7 @@ public class LateInitialize
 		IsInitialized_2 = true;
 
 		//ローカライズファイル初期化(遅い)
-		var result = GirlSetting.GetRealGirlData("PrKyouka", 0, 1, false);
+		var result = GirlSetting.GetRealGirlData("Kyouka", 0, 1, false);
 
 		var result2 = StageSetting.GetRealStageData(1);
 
