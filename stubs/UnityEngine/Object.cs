@@ -350,22 +350,9 @@ namespace UnityEngine
 			if (routine != null) routine.done = true;
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in Engine.coroutines)
-			{
-				if (co.owner == this) co.done = true;
-			}
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 
@@ -382,12 +369,6 @@ namespace UnityEngine
 		{
 			get { return parentTransform == null ? localEulerAngles : parentTransform.eulerAngles + localEulerAngles; }
 			set { localEulerAngles = parentTransform == null ? value : value - parentTransform.eulerAngles; }
-		}
-
-		public Quaternion localRotation
-		{
-			get { return Quaternion.Euler(localEulerAngles); }
-			set { localEulerAngles = value.eulerAngles; }
 		}
 
 		/// <summary>World position: rotation is left out, positions and scales are composed.</summary>
@@ -445,11 +426,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return children[index];
-		}
-
-		public int GetSiblingIndex()
-		{
-			return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
 		}
 
 		/// <summary>

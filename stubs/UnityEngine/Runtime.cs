@@ -2,7 +2,8 @@
 // Application (scene loads handed to the player, the persistent data folder from a setting),
 // Resources (no art: a missing resource is a blank placeholder of the asked type, and a sprite
 // sheet holds the blank sprites that the game's SpriteSheets.txt names), Debug (to standard
-// error), Input (touches the player sets), PlayerPrefs (in memory), Caching.
+// error), Input (touches the player sets), PlayerPrefs (DeleteAll only, with nothing to delete:
+// the game saves through PreviewLabs.PlayerPrefs), Caching.
 using System;
 using System.Collections.Generic;
 
@@ -212,20 +213,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase
-	{
-		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled,
-	}
-
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
-		public int fingerId { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's value types and maths (Vector2, Vector3, Color, Rect,
-// Quaternion as euler angles, Mathf, Random seedable by the player), with real arithmetic.
+// Stand-in for the Unity engine's value types and maths (Vector2, Vector3, Color, Rect, Mathf,
+// Random seedable by the player), with real arithmetic.
 using System;
 
 namespace UnityEngine
@@ -102,27 +102,6 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Quaternion
-	{
-		/// <summary>Kept as euler angles: the game only sets and reads those.</summary>
-		public Vector3 eulerAngles;
-
-		public static Quaternion Euler(Vector3 euler)
-		{
-			return new Quaternion { eulerAngles = euler };
-		}
-
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return Euler(new Vector3(x, y, z));
-		}
-
-		public static Quaternion identity
-		{
-			get { return new Quaternion(); }
-		}
-	}
-
 	public struct Color
 	{
 		public float r;
@@ -174,22 +153,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-
-		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-		public static float Clamp01(float value) { return Clamp(value, 0, 1); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
 	}
 
 	public static class Random
