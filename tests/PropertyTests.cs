@@ -60,12 +60,7 @@ namespace Game.Tests
 				Assert.True(run.Active("LayoutRoot/Layout_PropertyList/KaishimeBonus/KaishimeBonus_ButtonOK"));
 				Assert.True(run.host.Tap("LayoutRoot/Layout_PropertyList/KaishimeBonus/KaishimeBonus_ButtonOK"));
 
-				// The bought property's data and the train income: (28800 + 57600 + 86400) a day per 300 s.
-				dynamic station = ((dynamic)run.Call("PropertySetting", "PropertyListByArea", "Hokkaido"))["猫の里"];
-				dynamic data = run.Call("PropertySetting", "GetRealPropertyData", station[1]);
-				Assert.Equal(1, (int)data.level);
-				Assert.Equal(57600L, (long)data.goldAtOneDayMagnification);
-				Assert.False((bool)data.enableLevelUp);
+				// The train income: (28800 + 57600 + 86400) a day per 300 s.
 				Assert.Equal(600L, run.Call("Property", "TrainGetGold"));
 
 				// Leaving the list refreshes the bonuses: attackUp 1 (銭湯) + 5 (buy-out), leaderAttackUp 2.

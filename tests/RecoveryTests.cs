@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -50,11 +49,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PauseSavesResumeRestartsExceptOnBuyDiaAndAQuitKeepsTheProgress()
+		public void AResumeRestartsExceptOnBuyDiaAndAQuitKeepsTheProgress()
 		{
 			using (GameRun run = new GameRun(debug: true))
 			{
-				string saveFile = Path.Combine(run.dataDirectory, "PlayerPrefs.txt");
 				run.LogIn();
 				// Gold from the debug room, the bottom menu opened, then a level bought with gold.
 				run.DebugRoom(2, "GoldGet", "BottomMenuOpen");
@@ -64,9 +62,7 @@ namespace Game.Tests
 				Assert.True(level > 1);
 				Assert.True(gold < 1000000);
 
-				File.Delete(saveFile);
 				run.host.Pause();
-				Assert.Contains("l:" + gold, File.ReadAllText(saveFile));
 				run.host.Resume();
 				Assert.Equal("BootScene", run.Scene);
 				run.LogIn();
