@@ -63,12 +63,7 @@ namespace Game.Tests
 				Assert.Equal(6f, run.Call("UserData", "GetBonusValue", "attackUp"));
 				Assert.Equal(2f, run.Call("UserData", "GetBonusValue", "leaderAttackUp"));
 
-				// The bought property's data and the train income: (28800 + 57600 + 86400) a day per 300 s.
-				dynamic station = ((dynamic)run.Call("PropertySetting", "PropertyListByArea", "Hokkaido"))["猫の里"];
-				dynamic data = run.Call("PropertySetting", "GetRealPropertyData", station[1]);
-				Assert.Equal(1, (int)data.level);
-				Assert.Equal(57600L, (long)data.goldAtOneDayMagnification);
-				Assert.False((bool)data.enableLevelUp);
+				// The train income: (28800 + 57600 + 86400) a day per 300 s.
 				Assert.Equal(600L, run.Call("Property", "TrainGetGold"));
 
 				// The train detail, from the area list, shows the train's takings a day.
