@@ -19,7 +19,7 @@ namespace Game.Tests
 		public readonly dynamic host;
 		public readonly string dataDirectory;
 
-		public GameRun(string dataDirectory = null, bool debug = false, bool start = true, string serverUrl = null)
+		public GameRun(string dataDirectory = null, bool debug = false, string serverUrl = null)
 		{
 			this.dataDirectory = dataDirectory ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			string folder = Path.GetDirectoryName(typeof(GameRun).Assembly.Location);
@@ -34,7 +34,7 @@ namespace Game.Tests
 				context.LoadFromAssemblyPath(Path.Combine(folder, name + ".dll"));
 			}
 			host = Activator.CreateInstance(Type("Player.Host"), this.dataDirectory, debug, 0, serverUrl);
-			if (start) host.Start();
+			host.Start();
 		}
 
 		/// <summary>
