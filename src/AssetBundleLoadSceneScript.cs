@@ -62,8 +62,9 @@ public class AssetBundleLoadSceneScript : MonoBehaviour {
 
             // 失敗コールバック
             delegate() {
-                // Failure ends the chain, so no further download and no scene change follow.
+                // Failure retries the same bundle, so the chain continues once it loads.
                 Debug.LogError("AssetBundleのロードに失敗しました");
+                LoadAsset();
             },
 
             1
