@@ -240,8 +240,8 @@ public class BigMashroomController : L2_MonoBehaviour
     /// <summary>収穫です!</summary>
     public void Harvest()
     {
-        // Ignores the call for a hidden mushroom, so a harvest cannot pay twice.
-        if (!GO.activeSelf)
+        // Ignores the call for a hidden or already paid-out mushroom, so a harvest cannot pay twice.
+        if (!GO.activeSelf || mashroomSR.color.a == 0)
         {
             return;
         }
