@@ -207,8 +207,8 @@ public class BigPlantController : MonoBehaviour
         else
         {
             // Stage formula from elapsed time; e.g. gap 50, finish 100, growCount 3 gives
-            // 50/100/3*10 = 1.
-            nowGrowStatus = (int)(timeGap / bigPlantSetting.growFinishTime / bigPlantSetting.growCount * 10);
+            // (int)(50/100*3) = 1.
+            nowGrowStatus = (int)(timeGap / bigPlantSetting.growFinishTime * bigPlantSetting.growCount);
         }
 
         // 変化量なし確認
