@@ -14,11 +14,15 @@ public class CameraScreenShot
 		cam.targetTexture = rt;
 		cam.Render();
 		cam.targetTexture = prev;
+		RenderTexture prevActive = RenderTexture.active;
 		RenderTexture.active = rt;
 		// ReadPixels copies from whatever RenderTexture.active is, so rt must be made active
 		// first; the camera's own target was already restored, so it keeps drawing where it did
 		// before.
 		screenShot.ReadPixels( new Rect( 0, 0, screenShot.width, screenShot.height ), 0, 0 );
+		RenderTexture.active = prevActive;
+		rt.Release();
+		Object.Destroy( rt );
 		// Apply uploads the pixels read into the texture so it can be drawn.
 		screenShot.Apply();
 

@@ -91,6 +91,10 @@ namespace UnityEngine
 			this.width = width;
 			this.height = height;
 		}
+
+		public void Release()
+		{
+		}
 	}
 
 	public class Camera : Behaviour
