@@ -418,9 +418,8 @@ public class EnemyController : MonoBehaviour {
 		nowDamageItemFallCount = totalFallItem_temp;
 		UserData.SetCurrentEnemyFallItemCount (nowDamageItemFallCount);
 
-		// Only HP below 0 counts as a kill here. HP that ends at exactly 0 leaves the enemy alive
-		// at 0.
-		if (hp < 0) {
+		// HP at or below 0 counts as a kill here.
+		if (hp <= 0) {
 			hp = 0;
 			ssObject.SetActive (false);
 			
