@@ -21,6 +21,7 @@ public class FallItemController : MonoBehaviour
 	private static FallItemController oldestStartController;
 	protected bool animatorEnable;
 	protected bool enableGet;
+	private int landingTweensLeft;
 
 	protected com.dornetro.unityLibraries.L2.Animator animator = new com.dornetro.unityLibraries.L2.Animator();
 	private float xPositionAnimatinTime = 0.85f;
@@ -152,6 +153,7 @@ public class FallItemController : MonoBehaviour
 
 			TF.localPosition = new Vector3 (setPosition.x, setPosition.y, -400 + targetY);
 
+			landingTweensLeft = 2;
 			Jump ();
 
 			// Higher drop points get a longer horizontal glide. For example, startY 300 gives 0.85
@@ -161,7 +163,9 @@ public class FallItemController : MonoBehaviour
 				xPositionAnimatinTime + startY / 1500, 0, startX, targetX, com.dornetro.unityLibraries.L2.Animator.Animation.Linear, 
 				() => {}, ()=> {}, delegate(float r) {
 					TF.localPosition = new Vector3(r, TF.localPosition.y, TF.localPosition.z);
-				}, ()=> {}
+				}, ()=> {
+					if (--landingTweensLeft == 0) animatorEnable = false;
+				}
 			);
 			animatorEnable = true;
 		}
@@ -218,7 +222,7 @@ public class FallItemController : MonoBehaviour
 				TF.localPosition = new Vector3(TF.localPosition.x, r, TF.localPosition.z);
 			}, ()=> {
 				// Turning the animator off once settled avoids ticking idle items each frame.
-				animatorEnable = false;
+				if (--landingTweensLeft == 0) animatorEnable = false;
 			}
 		);
 	}
