@@ -16,6 +16,7 @@ public class FallSeedController : MonoBehaviour
 	public Transform TF;
 	private bool animatorEnable;
 	private bool enableGet;
+	private int landingTweensLeft;
 
 	private com.dornetro.unityLibraries.L2.Animator animator = new com.dornetro.unityLibraries.L2.Animator();
 	private float xPositionAnimatinTime = 0.85f;
@@ -115,6 +116,7 @@ public class FallSeedController : MonoBehaviour
 		} else {
 			TF.localPosition = new Vector3 (setPosition.x, setPosition.y, -400 + targetY);
 
+			landingTweensLeft = 2;
 			Jump ();
 
 			// Same glide timing as the items: 0.85 plus startY/1500 seconds.
@@ -123,7 +125,9 @@ public class FallSeedController : MonoBehaviour
 				xPositionAnimatinTime + startY / 1500, 0, startX, targetX, com.dornetro.unityLibraries.L2.Animator.Animation.Linear, 
 				() => {}, ()=> {}, delegate(float r) {
 					TF.localPosition = new Vector3(r, TF.localPosition.y, TF.localPosition.z);
-				}, ()=> {}
+				}, ()=> {
+					if (--landingTweensLeft == 0) animatorEnable = false;
+				}
 			);
 			animatorEnable = true;
 		}
@@ -174,7 +178,7 @@ public class FallSeedController : MonoBehaviour
 			() => {}, ()=> {}, delegate(float r) {
 				TF.localPosition = new Vector3(TF.localPosition.x, r, TF.localPosition.z);
 			}, ()=> {
-				animatorEnable = false;
+				if (--landingTweensLeft == 0) animatorEnable = false;
 			}
 		);
 	}
