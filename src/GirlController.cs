@@ -545,9 +545,9 @@ public class GirlController : L2_MonoBehaviour {
 		this.animationAction = setAction;
 		this.animatingFrameWait = animatingFrameCycle;
 		this.animatingFrameCount = 0;
-		// PlayCount 0 loops and 1 plays once. This is set only in battle scenes, where SSSprite is
-		// assumed to exist.
-		if (this.isBattleScene) {
+		// PlayCount 0 loops and 1 plays once. This is set only in battle scenes, and only when
+		// SSSprite exists.
+		if (this.isBattleScene && this.SSSprite != null) {
 			if (this.animationLoopEnable) {
 				this.SSSprite.PlayCount = 0;
 			} else {
