@@ -316,7 +316,7 @@ public partial class GirlSetting
         m.attackAnimationFrameCount = b1.attackAnimationFrameCount == 0 ? 5 : b1.attackAnimationFrameCount;
         m.antiAttackAnimationLoop = b1.antiAttackAnimationLoop;
 
-        m.absenceTimeSecond = b1.exAbsenceTimeMinutes[level];
+        m.absenceTimeSecond = b1.exAbsenceTimeMinutes[level] * 60;
         
         m.dropItemRank = exCharacterDropItemRank;
         m.dropItemCycleCount = dropItemCycleCountSetting[m.dropItemRank];

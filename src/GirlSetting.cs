@@ -421,7 +421,7 @@ public partial class GirlSetting
 		{ "ExKyouka", new GirlSettingBase { name = "EXキョウカ", imageTextureName = "ExKyouka",
 			iconTextureName = "ExKyouka_Icon", imageFileName = "ExKyouka", attackEffectName = "kyouka_su",
 			exAttackCycleSecond = new float[] { 1f, 1f, 1f, 1f }, exAttackCount = new int[] { 1, 1, 1, 1 },
-			exAttackMagnification = new int[] { 0, 1, 2, 3 }, exAbsenceTimeMinutes = new int[] { 0, 14400, 14400, 14400 } } }
+			exAttackMagnification = new int[] { 0, 1, 2, 3 }, exAbsenceTimeMinutes = new int[] { 0, 240, 240, 240 } } }
 	};
 
 	public static Dictionary<string, GirlSettingBase2> exGirlBaseData2 = new Dictionary<string, GirlSettingBase2>
