@@ -93,6 +93,7 @@ public class ItemBonusFullScreenController : MonoBehaviour
 			count++;
 			// Only six slots exist in the prefab; further bonuses are not shown.
 			if (count > 6) {
+				count = 6;
 				break;
 			}
 			var name = "Item" + count.ToString();
