@@ -171,6 +171,8 @@ public class KamishibaiController : MonoBehaviour {
 
 			//紙芝居終了時の不透明度完成形が全て0
 
+			var endImageTexture = imageTexture;
+			var endBackgroundTexture = backgroundTexture;
 			if(finishAction!=null)
 			{
 				finishAction();
@@ -180,9 +182,9 @@ public class KamishibaiController : MonoBehaviour {
 			animator.Add("End",0.5f,0,1,0,Animator.Animation.Linear,null,null,(float r)=>{
 				for(int  i = 1; i <= maxFrameCount; i++)
 				{
-					imageTexture[i].alpha = r;
+					endImageTexture[i].alpha = r;
 				}
-				backgroundTexture.alpha = r;
+				endBackgroundTexture.alpha = r;
 			},()=>{Destroy(gameObject);});
 			
 		}
