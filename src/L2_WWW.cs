@@ -53,22 +53,34 @@ public class L2_WWW : MonoBehaviour {
 	void Update () {
 		// Queued logs, results and failures all run here on the main thread, since UnityEngine
 		// calls belong there.
-		setDebugLog_copy = setDebugLog;
+		lock (setDebugLog) {
+			setDebugLog_copy = new List<string>(setDebugLog);
+		}
 		for (int i = 0; i < setDebugLog_copy.Count; i++) {
 			L2.Debug.Log(setDebugLog_copy[i]);
-			setDebugLog.Remove(setDebugLog_copy[i]);
+			lock (setDebugLog) {
+				setDebugLog.Remove(setDebugLog_copy[i]);
+			}
 		}
 		
-		successActions_copy = successActions;
+		lock (successActions) {
+			successActions_copy = new List<SuccessActionSetting>(successActions);
+		}
 		for (int i = 0; i < successActions_copy.Count; i++) {
 			successActions_copy[i].successAction(successActions_copy[i].result);
-			successActions.Remove(successActions_copy[i]);
+			lock (successActions) {
+				successActions.Remove(successActions_copy[i]);
+			}
 		}
 		
-		errorActions_copy = errorActions;
+		lock (errorActions) {
+			errorActions_copy = new List<ErrorActionSetting>(errorActions);
+		}
 		for (int i = 0; i < errorActions_copy.Count; i++) {
 			errorActions_copy[i].errorAction();
-			errorActions.Remove(errorActions_copy[i]);
+			lock (errorActions) {
+				errorActions.Remove(errorActions_copy[i]);
+			}
 		}
 		
 		// スレッドの削除処理
@@ -111,7 +123,9 @@ public class L2_WWW : MonoBehaviour {
 	/// <param name="setString">Set string.</param>
 	public void SetDebugLog(string setString) {
 		// Called from worker threads. The string is printed later in Update.
-		setDebugLog.Add(setString);
+		lock (setDebugLog) {
+			setDebugLog.Add(setString);
+		}
 	}
 	#endregion
 
@@ -122,7 +136,9 @@ public class L2_WWW : MonoBehaviour {
 	/// <param name="setAction">設定したいaction</param>
 	/// <param name="setResult">サーバーから帰ってきた文字列</param>
 	public void SetSuccessAction(Action<string> setAction, string setResult) {
-		successActions.Add(new SuccessActionSetting { successAction = setAction, result = setResult });
+		lock (successActions) {
+			successActions.Add(new SuccessActionSetting { successAction = setAction, result = setResult });
+		}
 	}
 
 	/// <summary>
@@ -130,7 +146,9 @@ public class L2_WWW : MonoBehaviour {
 	/// </summary>
 	/// <param name="setAction">設定したいaction</param>
 	public void SetErrorAction(Action setAction) {
-		errorActions.Add(new ErrorActionSetting{ errorAction = setAction });
+		lock (errorActions) {
+			errorActions.Add(new ErrorActionSetting{ errorAction = setAction });
+		}
 	}
 
 	public void AllClearAsyncTasks() {
@@ -140,6 +158,7 @@ public class L2_WWW : MonoBehaviour {
 			threads[0].Abort();
 		}
 		threads = new List<Thread>();
+		isThreadFinished = false;
 	}
 	#endregion
 }
