@@ -354,7 +354,7 @@ public class Layout_Farm : L2_LayoutController
 			GetLayout("Layout_Farm").Find("Scroll/Sizer").transform.localScale = new Vector3(maxZoom,maxZoom,maxZoom);
 			
 			GetLayout("Layout_Farm").Find("Scroll").transform.localPosition = new Vector3(115 * maxZoom, -30 * maxZoom, 0);
-			GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-30 * maxZoom, 115 * maxZoom, 0);
+			GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-115 * maxZoom, 30 * maxZoom, 0);
 			UserData.SetTutorialViewed("Scroll", false);
 		}
 		// Same one-shot jump, aimed at the mushroom area.
@@ -362,7 +362,7 @@ public class Layout_Farm : L2_LayoutController
 			maxZoom = MachineSpec.GetMaxZoomSize();
 			GetLayout("Layout_Farm").Find("Scroll/Sizer").transform.localScale = new Vector3(maxZoom,maxZoom,maxZoom);
 			GetLayout("Layout_Farm").Find("Scroll").transform.localPosition = new Vector3(1560 * maxZoom, -815 * maxZoom, 0);
-			GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-815 * maxZoom, 1560 * maxZoom, 0);
+			GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(-1560 * maxZoom, 815 * maxZoom, 0);
 			UserData.SetTutorialViewed("MushroomBuy", false);
 		}
 		
