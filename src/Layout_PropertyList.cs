@@ -73,6 +73,8 @@ public class Layout_PropertyList : L2_LayoutController
 		GlobalLayoutController.SetBottomButtonActive(true);
 		Hide("KaishimeBonus");		
 
+		beforKaishimeFlag = true;
+
 		//画像変更	
 		SetImage();
 	}
@@ -142,8 +144,6 @@ public class Layout_PropertyList : L2_LayoutController
 			OpenKaishimeBonusWindow();
 		}
 
-		// Stored per instance, so the previous state carries over to the next station opened on
-		// this screen.
 		beforKaishimeFlag = kaishimeFlag;
 	}
 
@@ -249,7 +249,7 @@ public class Layout_PropertyList : L2_LayoutController
 			l2.ClickEvent.SetOnClickEvent(content.Find("PopupButton"),delegate(){
 
 				//もし、すでに買っている場合はへんしん
-				if (UserData.Farm_GetPropertyLevel (propertyData.id) != 0)
+				if (UserData.Farm_GetPropertyLevel (propertyData.id) != propertyData.level)
 					return;
 
 				if(!UserData.IsMedalBuyable(propertyData.levelUpCost)){
