@@ -307,18 +307,15 @@ public class Layout_Title : L2_LayoutController {
 				
 				//バージョンチェック
 				key = "needUpdateVersionAndroid";
-				// These defaults keep the required version below the current one, so a parse
-				// failure never forces an update.
-				float version = 0.99f;
-				float nowVersion = 1f;
+				// This default leaves the update off, so a parse failure never forces an update.
+				bool needUpdate = false;
 				try {
-					nowVersion = float.Parse(dornetroUnityPlugin3.GetAppVersion());
-					version = float.Parse(serverReply[key]);
+					needUpdate = CompareVersion(serverReply[key], dornetroUnityPlugin3.GetAppVersion()) >= 0;
 				} catch(System.Exception) {
 				}
 				// The server value is a minimum: an app version equal to or below it must update.
-				// Versions compare as floats, so "1.10" parses as 1.1 and sits below "1.9".
-				if(version >= nowVersion) {
+				// Versions compare part by part as integers, so "1.10" sits above "1.9".
+				if(needUpdate) {
 					//ポップアップを出して強制アップデート
 					GlobalLayoutController.HideConnecting();	//通信中のインジケータ消すの忘れずに
 					GetLayout("Popup_NeedUpdate").GetComponent<PopupController>().OpenPopup();
@@ -392,6 +389,19 @@ public class Layout_Title : L2_LayoutController {
 		UserData.ServerLogin(successAction, failedAction, true);
 	}
 	
+	static int CompareVersion(string a, string b) {
+		string[] pa = a.Split('.');
+		string[] pb = b.Split('.');
+		for(int i = 0; i < Mathf.Max(pa.Length, pb.Length); i++) {
+			int va = i < pa.Length ? int.Parse(pa[i]) : 0;
+			int vb = i < pb.Length ? int.Parse(pb[i]) : 0;
+			if(va != vb) {
+				return va.CompareTo(vb);
+			}
+		}
+		return 0;
+	}
+
 	void MaintenanceNow(string maintenanceBody) {
 		GlobalLayoutController.HideConnecting();	//通信中のインジケータ消すの忘れずに
 		GetLayout("Popup_Maintenance").GetComponent<PopupController>().OpenPopup();

@@ -154,6 +154,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
 	}
 
