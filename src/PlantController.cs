@@ -268,9 +268,9 @@ public class PlantController : L2_MonoBehaviour
 		}else{
 			//現在の値が出来上がっていた場合、処理をしない
 			if( nowGrowStatus == realPlantData.growCount - 1 ){ return; }
-			// timeGap / growFinishTime / growCount × 10 only reaches growCount − 1 when growCount
-			// is about 3. With growCount 3 and half the time gone: 0.5 / 3 × 10 = 1.
-			nowGrowStatus = (int)( timeGap / realPlantData.growFinishTime / realPlantData.growCount * 10 );
+			// timeGap / growFinishTime × growCount runs from 0 to growCount − 1 while growing.
+			// With growCount 3 and half the time gone: 0.5 × 3 = 1.
+			nowGrowStatus = (int)( timeGap / realPlantData.growFinishTime * realPlantData.growCount );
 		}
 
 		if( beforGrowStatus == nowGrowStatus ){ return; }
