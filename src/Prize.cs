@@ -179,15 +179,16 @@ public class Prize
 			return;
 		}
 		int i = 0;
-		foreach (var prize in prizeData)
+		Action next = null;
+		next = () =>
 		{
-			i++;
-			if (i == prizeData.Length) {
-				PrizeToRealData (prize, successAction);
-			} else {
-				PrizeToRealData (prize, () => {});
+			if (i >= prizeData.Length) {
+				successAction ();
+				return;
 			}
-		}
+			PrizeToRealData (prizeData[i++], next);
+		};
+		next ();
 	}
 
 	public static void EnableLoginBonusToServer( Action successAction ) 
