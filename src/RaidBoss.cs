@@ -177,6 +177,9 @@ public class RaidBoss {
                     if(currentRaidBossHpMeterCount <= selfTeamBossDamage / currentRaidBossHpAt1Meter){
                         lastBossIsDead = true;
                     }
+                    else{
+                        lastBossIsDead = false;
+                    }
 
                     var stageSetting = bossSetting["stage_setting"] as Dictionary<string, object>;
                     count = 0;
