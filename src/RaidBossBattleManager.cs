@@ -273,6 +273,7 @@ public class RaidBossBattleManager : L2_MonoBehaviour {
 
   public void LastBossDead() {
     _enableBattleProgress = false;
+    timeProgressing = false;
 
     AddWaitTask(
       "autoSwipe", 0.5f, null,
