@@ -141,7 +141,11 @@ public class RaidBossEnemyController : MonoBehaviour
 						PrizeFall (dropItemTable, 0, RaidBoss.currentBonusBossGetPointAt1Meter, RaidBoss.currentBonusBossGetPrizeAt1Meter[UnityEngine.Random.Range(0, RaidBoss.currentBonusBossGetPrizeAt1Meter.Count)]);
 					}
 				} else {
-					PrizeFall (dropItemTable, 0, RaidBoss.currentBonusBossGetPointAt1Meter + RaidBoss.currentRaidBossGetPointAtDead, RaidBoss.currentBonusBossGetPrizeAt1Meter[UnityEngine.Random.Range(0, RaidBoss.currentBonusBossGetPrizeAt1Meter.Count)]);
+					if (!RaidBossBattleManager.isBonusBoss) {
+						PrizeFall (dropItemTable, 0, RaidBoss.currentRaidBossGetPointAt1Meter + RaidBoss.currentRaidBossGetPointAtDead, RaidBoss.currentRaidBossGetPrizeAt1Meter[UnityEngine.Random.Range(0, RaidBoss.currentRaidBossGetPrizeAt1Meter.Count)]);
+					} else {
+						PrizeFall (dropItemTable, 0, RaidBoss.currentBonusBossGetPointAt1Meter + RaidBoss.currentRaidBossGetPointAtDead, RaidBoss.currentBonusBossGetPrizeAt1Meter[UnityEngine.Random.Range(0, RaidBoss.currentBonusBossGetPrizeAt1Meter.Count)]);
+					}
 					DeadAnimationSet (
 						delegate() {
 							// nothing
