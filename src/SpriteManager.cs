@@ -21,6 +21,7 @@ public class SpriteManager : MonoBehaviour
 		Sprite[]	list	= Resources.LoadAll<Sprite>( setPath );
 		
 		spriteList	= new Sprite[ list.Length ];
+		spriteKey	= null;
 		int		count	= -1;
 		foreach( Sprite s in list )
 		{
