@@ -320,18 +320,27 @@ public class StageSetting
 	allStageClearStageSetting.enemyHpBase = firstStageSetting.enemyHpBase;
 	allStageClearStageSetting.bossHpBase = firstStageSetting.bossHpBase;
 	allStageClearStageSetting.enemyOrder = firstStageSetting.enemyOrder;
-	allStageClearStageSetting.enemySettings = firstStageSetting.enemySettings;
-	allStageClearStageSetting.bossSetting = firstStageSetting.bossSetting;
+	allStageClearStageSetting.enemySettings = new Dictionary<int, EnemySettingBase>();
+	allStageClearStageSetting.bossSetting = CopyEnemySetting(firstStageSetting.bossSetting);
 	// Sprite names are copied per enemy key of the last stage, so the chosen stage must define
 	// every key the last stage does. Stage 1, whose enemySettings is empty, would fail here, which
 	// is why the random pick starts at 2.
 	foreach(var kvp in firstStageSetting.enemySettings)
 	{
+	    allStageClearStageSetting.enemySettings[kvp.Key] = CopyEnemySetting(kvp.Value);
 	    allStageClearStageSetting.enemySettings[kvp.Key].SSFileName = playingStageSetting.enemySettings[kvp.Key].SSFileName;
 	}
 	allStageClearStageSetting.bossSetting.SSFileName = playingStageSetting.bossSetting.SSFileName;
 
 	return allStageClearStageSetting;
+    }
+
+    private static EnemySettingBase CopyEnemySetting(EnemySettingBase source)
+    {
+	return new EnemySettingBase(){SSFileName=source.SSFileName, hpMagnification=source.hpMagnification,
+	    damageItemCountMin=source.damageItemCountMin, damageItemCountMax=source.damageItemCountMax,
+	    deadItemCountMin=source.deadItemCountMin, deadItemCountMax=source.deadItemCountMax,
+	    deadBigPlantSeedId=source.deadBigPlantSeedId, deadBigPlantSeedCount=source.deadBigPlantSeedCount};
     }
 
     /// <summary>
