@@ -376,6 +376,7 @@ public class SummonExController : com.dornetro.unityLibraries.L2_MonoBehaviour {
 	/// Hides the helper, replays the smoke, and destroys the object when the last puff ends.
 	/// </summary>
 	public void SetEnd () {
+		isEnable = false;
 		enabeleBattleAction = false;
 		girlImageSpriteGO.SetActive(false);
 		SSSpriteGO.SetActive(false);
