@@ -132,8 +132,8 @@ public class SuperBigPlantController : MonoBehaviour {
 		if(timeGap >= bigPlantSetting.growFinishTime) {
 			nowGrowStatus = bigPlantSetting.growCount;
 		}else{
-			// For example, with growCount 3 and 300s to grow, 150s elapsed gives 150/300/3*10 = 1.
-			nowGrowStatus = (int)(timeGap / bigPlantSetting.growFinishTime / bigPlantSetting.growCount * 10);
+			// For example, with growCount 3 and 300s to grow, 150s elapsed gives (int)(150/300*3) = 1.
+			nowGrowStatus = (int)(timeGap / bigPlantSetting.growFinishTime * bigPlantSetting.growCount);
 		}
 		// Sprites are switched only when the stage changes.
 		if(beforGrowStatus == nowGrowStatus) {
