@@ -846,7 +846,7 @@ public class TutorialManager : MonoBehaviour
 					// finger goes to the first empty slot. With 3 members it goes to x = 0 on the
 					// top row (y 88). With 7 members it goes to x = -200 on the second row (y
 					// -112). The spotlight sits 20 to the right of the finger.
-					if (Layout_MemberEdit.battleMemberData.Count <= 5) {
+					if (Layout_MemberEdit.battleMemberData.Count < 5) {
 						L2_LayoutController.GetLayout("Layout_MemberEdit").Find("Scroll/FingerPanel/Finger").transform.localPosition
 							= new Vector3 (-600 + 200 * Layout_MemberEdit.battleMemberData.Count, 88f, 0f);
 						L2_LayoutController.GetLayout("Layout_MemberEdit").Show("Scroll/FingerPanel/Finger");
