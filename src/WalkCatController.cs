@@ -343,6 +343,7 @@ public class WalkCatController : MonoBehaviour {
 
 		_walkSpeed = UnityEngine.Random.Range(30f, 35f);
 		dashFlag = savedWalkCatController.dashFlag;
+		isPayCat = savedWalkCatController.isPayCat;
 		GetComponent<BoxCollider>().enabled = true;
 		frameSkipCount = UnityEngine.Random.Range (0, 30);
 		walkLineDifferenceX = savedWalkCatController.walkLineDifferenceX;
