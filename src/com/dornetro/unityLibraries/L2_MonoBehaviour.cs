@@ -182,7 +182,8 @@ namespace com.dornetro.unityLibraries {
 		private void TaskFirstAction(TaskBase task) {
 			task.onStart();
 			task.startTimeSec = Time.time;
-			coroutineList[task.tag] = StartCoroutine(TaskRunningAction(task));
+			Coroutine running = StartCoroutine(TaskRunningAction(task));
+			if (taskList.ContainsKey(task.tag) && taskList[task.tag].Contains(task)) { coroutineList[task.tag] = running; }
 		}
 
 		private IEnumerator TaskRunningAction(TaskBase task) {
