@@ -265,14 +265,14 @@ public class TutorialManager : MonoBehaviour
 					UserData.SetTutorialViewed("Tutorial_BuyPlantAfter_Start",true);
 					// The farm is zoomed to the device's maximum, and both the scroll position and
 					// clipOffset are scaled by it, so the pointed-at area stays centred. With a
-					// zoom of 2, the position is (230, -60) and the clipOffset is (-60, 230).
+					// zoom of 2, the position is (230, -60) and the clipOffset is (-230, 60).
 					float zoomsize = MachineSpec.GetMaxZoomSize();
 					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll/Sizer").transform.localScale
 						= new Vector3 (zoomsize, zoomsize, zoomsize);
 					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").transform.localPosition
 						= new Vector3 (115 * zoomsize, -30 * zoomsize, 0);
 					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset
-						= new Vector3 (-30 * zoomsize, 115 * zoomsize, 0);
+						= new Vector3 (-115 * zoomsize, 30 * zoomsize, 0);
 					L2_LayoutController layout = L2_LayoutController.GetLayout("Popup_Tutorial2");
 					layout.GetComponent<PopupController>().OpenPopup();
 					// Scrolling stays off so the wheat finger stays over its target. It is turned
@@ -1030,7 +1030,7 @@ public class TutorialManager : MonoBehaviour
 					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").transform.localPosition
 						= new Vector3 (-1700 * zoomsize, -1200 * zoomsize, 0);
 					L2_LayoutController.GetLayout("Layout_Farm").Find("Scroll").GetComponent<UIPanel>().clipOffset
-						= new Vector3 (-1200 * zoomsize, -1700 * zoomsize, 0);
+						= new Vector3 (1700 * zoomsize, 1200 * zoomsize, 0);
 					
 					// The train restart time is set to 0 so the train starts at once. The next
 					// step waits 2 seconds for it to begin moving.
