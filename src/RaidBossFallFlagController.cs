@@ -31,6 +31,7 @@ public class RaidBossFallFlagController : MonoBehaviour
 	float jumpAnimatinTime = 0.2f;
 	float getAnimationTime = 0.3f;
 	bool animatorEnable;
+	int landingTweensLeft;
 	bool enableGet;
 	bool getAnimatingFlag;
 
@@ -127,6 +128,7 @@ public class RaidBossFallFlagController : MonoBehaviour
 		// Z depends on the landing Y, so flags that land lower draw in front.
 		TF.localPosition = new Vector3 (setPosition.x, setPosition.y, -400f + targetY);
 
+		landingTweensLeft = 2;
 		Jump ();
 
 		// Horizontal travel lasts longer for higher start points, e.g. startY 300 gives 0.85 + 0.2
@@ -140,6 +142,7 @@ public class RaidBossFallFlagController : MonoBehaviour
 			TF.localPosition = new Vector3 (r, TF.localPosition.y, TF.localPosition.z);
 		},
 		delegate() {
+			if (--landingTweensLeft == 0) animatorEnable = false;
 		}
 		);
 		animatorEnable = true;
@@ -199,7 +202,7 @@ public class RaidBossFallFlagController : MonoBehaviour
 			TF.localPosition = new Vector3 (TF.localPosition.x, r, TF.localPosition.z);
 		},
 		delegate() {
-			animatorEnable = false;
+			if (--landingTweensLeft == 0) animatorEnable = false;
 		}
 		);
 	}

@@ -29,6 +29,7 @@ public class RaidBossFallGoldController : MonoBehaviour
 	float xPositionAnimatinTime = 0.85f;
 	float jumpAnimatinTime = 0.2f;
 	bool animatorEnable;
+	int landingTweensLeft;
 	bool enableGet;
 	bool getAnimatingFlag;
 
@@ -117,6 +118,7 @@ public class RaidBossFallGoldController : MonoBehaviour
 		// Z follows the landing Y so lower coins draw in front.
 		TF.localPosition = new Vector3 (setPosition.x, setPosition.y, -400f + targetY);
 
+		landingTweensLeft = 2;
 		Jump ();
 
 		// Horizontal time grows with start height, e.g. startY 150 gives 0.85 + 0.1 = 0.95 s.
@@ -129,6 +131,7 @@ public class RaidBossFallGoldController : MonoBehaviour
 			TF.localPosition = new Vector3 (r, TF.localPosition.y, TF.localPosition.z);
 		},
 		delegate() {
+			if (--landingTweensLeft == 0) animatorEnable = false;
 		}
 		);
 		animatorEnable = true;
@@ -185,7 +188,7 @@ public class RaidBossFallGoldController : MonoBehaviour
 			TF.localPosition = new Vector3 (TF.localPosition.x, r, TF.localPosition.z);
 		},
 		delegate() {
-			animatorEnable = false;
+			if (--landingTweensLeft == 0) animatorEnable = false;
 		}
 		);
 	}

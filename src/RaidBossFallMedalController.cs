@@ -20,6 +20,7 @@ public class RaidBossFallMedalController : MonoBehaviour {
 	public Transform TF;
 	private float startTime;
 	private bool animatorEnable;
+	private int landingTweensLeft;
 	private bool enableGet;
 	private bool getAnimatingFlag;
 	private Animator animator = new Animator();
@@ -117,12 +118,15 @@ public class RaidBossFallMedalController : MonoBehaviour {
 		// Z is tied to targetY so medals landing lower sit at a different depth from higher ones.
 		TF.localPosition = new Vector3(setPosition.x, setPosition.y, -400f + targetY);
 
+		landingTweensLeft = 2;
 		Jump();
 		// Horizontal travel takes longer from higher start points. For example, startY 300 gives
 		// 0.85 + 0.2 = 1.05 s.
 		animator.Add("AnimationX", xPositionAnimatinTime + startY / 1500, 0, startX, targetX, Animator.Animation.Linear, () => {}, () => {}, (r) => {
 			TF.localPosition = new Vector3(r, TF.localPosition.y, TF.localPosition.z);
-		}, () => {});
+		}, () => {
+			if (--landingTweensLeft == 0) animatorEnable = false;
+		});
 		animatorEnable = true;
 		GO.SetActive(true);
 	}
@@ -160,8 +164,9 @@ public class RaidBossFallMedalController : MonoBehaviour {
 		animator.Add("AnimationY", 0.15f, 0, targetY, targetY + 10, Animator.Animation.QuinticJump, () => {}, () => {}, (r) => {
 			TF.localPosition = new Vector3(TF.localPosition.x, r, TF.localPosition.z);
 		}, () => {
-			// The animator is paused once the bounce ends so idle medals do no per-frame work.
-			animatorEnable = false;
+			// The animator is paused once the bounce and the glide end so idle medals do no
+			// per-frame work.
+			if (--landingTweensLeft == 0) animatorEnable = false;
 		});
 	}
 
