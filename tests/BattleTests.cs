@@ -135,5 +135,37 @@ namespace Game.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void TimeAwayDamageThatLeavesTheEnemyNoHpKillsIt()
+		{
+			using (GameRun run = new GameRun(debug: true))
+			{
+				run.LogIn();
+				OpenBattle(run);
+				run.host.Wait(6f);
+				object enemy = run.Get("Layout_Battle", "enemyController");
+				long hp = (long)enemy.GetType().GetField("hp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(enemy);
+				run.Type("BattleManager").GetField("isEnableMoreAbsenceDamage").SetValue(null, true);
+				int dead = (int)run.Get("EnemyController", "totalAbsenceDeadEnemy");
+				enemy.GetType().GetMethod("SetAbsenceDamage").Invoke(enemy, new object[] { (int)hp, null });
+				Assert.Equal(dead + 1, (int)run.Get("EnemyController", "totalAbsenceDeadEnemy"));
+			}
+		}
+
+		[Fact]
+		public void ReplayingTheLastStageLeavesItsEnemiesInTheStageTable()
+		{
+			using (GameRun run = new GameRun())
+			{
+				run.LogIn();
+				// After every stage is cleared, the last stage is replayed in stage 2's looks.
+				run.Call("UserData", "SetPlaingStageNumberAfterAllStageClear", 2);
+				Assert.Equal("Flower_Boss_1", ((dynamic)run.Call("StageSetting", "GetAfterAllStageClearStageData")).bossSetting.SSFileName);
+				dynamic last = ((System.Collections.IDictionary)run.Get("StageSetting", "stageSettings"))[run.Call("StageSetting", "GetTotalStageCount")];
+				Assert.Equal("Nature_Boss_1", last.bossSetting.SSFileName);
+				Assert.Equal("Nature_Enemy_1", last.enemySettings[1].SSFileName);
+			}
+		}
 	}
 }
