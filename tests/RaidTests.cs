@@ -85,8 +85,11 @@ namespace Game.Tests
 				Assert.True(run.host.Type(NameInput + "Input/Input", " たまねこ "));
 				Tap(run, NameInput + "Input/ButtonOK");
 				Assert.Equal("たまねこ", run.Label(NameInput + "Confirm/Label"));
+				// As after a boss beaten in an earlier period: the server's live boss is not beaten.
+				run.Type("RaidBoss").GetField("lastBossIsDead").SetValue(null, true);
 				Tap(run, NameInput + "Confirm/ButtonOK", 3f);
 				Assert.False(run.Active("LayoutRoot/Popup_NameInput"));
+				Assert.False((bool)run.Get("RaidBoss", "lastBossIsDead"));
 
 				// The boss's period, the team and the points come from the server: a period ends at
 				// 23:59 (Japan) of its seventh day; the first player joins team 0.
