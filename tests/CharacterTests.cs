@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Jobs J12 to J15: recruiting, EX characters, level-up and limit-break, party and leader.
+	/// Recruiting, EX characters, level-up and limit-break, party and leader.
 	/// Tab 2 opens at farm level 3 or once the bottom menu is open; these runs are development
 	/// builds and open it in the debug room (tab 7 -> ButtonDebug -> BottomMenuOpen), which also
 	/// grants gold (GoldGet, 1,000,000).

@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// J4 (farm income from taps on farm objects) and J5 (cashing out the main shop, farm level up).
+	/// Farm income from taps on farm objects, and cashing out the main shop with the farm's level up.
 	/// The starting save owns the property Nkukyu_Massage (farmSaleUp +1%), so every farm gold base
 	/// but the train's is 1.01 at farm level 1.
 	/// </summary>
@@ -59,7 +59,7 @@ namespace Game.Tests
 				Assert.True(run.host.Tap(catPath));
 				Assert.Equal(gold + (long)((float)cat.realWalkCatData.getGoldMagnification * 1.01f), Gold(run));
 
-				// Facilities bought as the farm shop buys them (J9): the pudding shop, the big
+				// Facilities bought as the farm shop buys them: the pudding shop, the big
 				// mushroom bed, the station (its train is due 60 s after the purchase plus the 300 s
 				// cycle). Back on the farm through tab 1.
 				int bought = Now(run);
@@ -134,7 +134,7 @@ namespace Game.Tests
 				FollowOpening(run);
 
 				// Farm level 3 (60 exp to level 4, whose bonus is 20000 gold); 65 ramen on shelf 1,
-				// as Layout_ItemSelectList and ItemSelect_ButtonMax put them (J6).
+				// as Layout_ItemSelectList and ItemSelect_ButtonMax put them.
 				run.Call("UserData", "Farm_SetFarmLevel", 3);
 				run.Call("UserData", "UpFoodItemCount", 2, 64);
 				run.Call("UserData", "Farm_SetMainShopShelfItemInEmpty", 2);
@@ -151,7 +151,7 @@ namespace Game.Tests
 				Assert.Equal(0, run.Call("UserData", "Farm_GetMainShopShelfStockCount", 1));
 				Assert.Equal(65, run.Call("UserData", "GetFoodTotalSellCount", 2));
 
-				// The shop takes no tap before stage 1 is cleared (J16 clears it).
+				// The shop takes no tap before stage 1 is cleared (a stage battle clears it).
 				string shop = Farm + "Scroll/Sizer/MainShop/ImagePrefab/MainShop1Image(Clone)/ClickTarget";
 				long gold = Gold(run);
 				Assert.True(run.host.Tap(shop));

@@ -4,8 +4,8 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// J21 (tab 7: rename, sound and effect settings, help, story, terms, support and their links)
-	/// and J23 (the debug room of a development build).
+	/// Tab 7: rename, sound and effect settings, help, story, terms, support and their links, and
+	/// the debug room of a development build.
 	/// </summary>
 	public class MenuTests
 	{
@@ -23,7 +23,7 @@ namespace Game.Tests
 				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
 				run.host.Wait(5f);
 				Assert.True(run.Active("LayoutRoot/Layout_Menu"));
-				// Not a debug build: no way into the debug room (J23).
+				// Not a debug build: no way into the debug room.
 				Assert.False(run.Active(Menu + "ButtonDebug"));
 
 				// An empty name is refused before any request; a new one, quote and all, goes to the

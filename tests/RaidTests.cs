@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Jobs J17 to J19: the raid event, its battles, the ranking and the period's results.
+	/// The raid event, its battles, the ranking and the period's results.
 	/// Tab 4 opens once the bottom menu is open (GlobalLayoutController.IsBottomOpen): in play the
 	/// first tap on a train at the station grants it (TrainController.ClickTrain); these runs are
 	/// development builds and grant it in the debug room (tab 7 -> ButtonDebug -> BottomMenuOpen).

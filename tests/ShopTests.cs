@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// J9 (farm shop), J10 (buying paid currency) and J11 (paid-currency upgrades), each from the
+	/// The farm shop, buying paid currency and the paid-currency upgrades, each from the
 	/// player's start. A fresh save has the shop locked behind the first tutorial; the tests reach
 	/// the unlock state with the UserData calls the game itself makes for it: the debug room's
 	/// TutorialOff and BottomMenuOpen, the main tutorial's "FrontUI/FarmShop/TutrialFinger View"

@@ -3,7 +3,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// J22: the main tutorial and its stories on a first boot, a farm level-up's story and
+	/// The main tutorial and its stories on a first boot, a farm level-up's story and
 	/// tutorial; each step is saved, so a restart resumes the tutorial.
 	/// </summary>
 	public class TutorialTests
