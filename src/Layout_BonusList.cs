@@ -32,7 +32,7 @@ public class Layout_BonusList : L2_LayoutController
 		
 		// Scroll position and clip offset are reset on each visit so the list opens at the top.
 		Find("Scroll").transform.localPosition = new Vector3(0, 0, 0);
-		Find("Scroll").GetComponent<UIPanel>().clipOffset = (Vector3)new Vector3(0, 0, 0);
+		Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(0, 0, 0);
 		
 		SetImage();
 	}
