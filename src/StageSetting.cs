@@ -44,6 +44,11 @@ public class StageSetting
 	/// </summary>
 	public string deadBigPlantSeedId;
 	public int deadBigPlantSeedCount;
+
+	public EnemySettingBase Copy()
+	{
+	    return (EnemySettingBase)MemberwiseClone();
+	}
     }
 
     public class RealStageData
@@ -321,26 +326,18 @@ public class StageSetting
 	allStageClearStageSetting.bossHpBase = firstStageSetting.bossHpBase;
 	allStageClearStageSetting.enemyOrder = firstStageSetting.enemyOrder;
 	allStageClearStageSetting.enemySettings = new Dictionary<int, EnemySettingBase>();
-	allStageClearStageSetting.bossSetting = CopyEnemySetting(firstStageSetting.bossSetting);
+	allStageClearStageSetting.bossSetting = firstStageSetting.bossSetting.Copy();
 	// Sprite names are copied per enemy key of the last stage, so the chosen stage must define
 	// every key the last stage does. Stage 1, whose enemySettings is empty, would fail here, which
 	// is why the random pick starts at 2.
 	foreach(var kvp in firstStageSetting.enemySettings)
 	{
-	    allStageClearStageSetting.enemySettings[kvp.Key] = CopyEnemySetting(kvp.Value);
+	    allStageClearStageSetting.enemySettings[kvp.Key] = kvp.Value.Copy();
 	    allStageClearStageSetting.enemySettings[kvp.Key].SSFileName = playingStageSetting.enemySettings[kvp.Key].SSFileName;
 	}
 	allStageClearStageSetting.bossSetting.SSFileName = playingStageSetting.bossSetting.SSFileName;
 
 	return allStageClearStageSetting;
-    }
-
-    private static EnemySettingBase CopyEnemySetting(EnemySettingBase source)
-    {
-	return new EnemySettingBase(){SSFileName=source.SSFileName, hpMagnification=source.hpMagnification,
-	    damageItemCountMin=source.damageItemCountMin, damageItemCountMax=source.damageItemCountMax,
-	    deadItemCountMin=source.deadItemCountMin, deadItemCountMax=source.deadItemCountMax,
-	    deadBigPlantSeedId=source.deadBigPlantSeedId, deadBigPlantSeedCount=source.deadBigPlantSeedCount};
     }
 
     /// <summary>
