@@ -155,15 +155,16 @@ public class MainShopController : MonoBehaviour
 			itemOnTableSprite[i] = itemOnTableObject[i].GetComponent<SpriteRenderer>();
 		}
 		
-		for(int i=1;i<=6;i++){
-			int id = UserData.Farm_GetMainShopShelfItem(i);
+		// Every waiter's table shows the six shelves: slot i holds shelf (i-1)%6+1.
+		for(int i=1;i<=itemOnTableCount;i++){
+			int id = UserData.Farm_GetMainShopShelfItem((i-1)%6+1);
 			
 			if(id==0){
 				itemOnTableObject[i].SetActive(false);
 				continue;
 			}
 		
-			if(UserData.Farm_GetMainShopShelfStockCount(i) <= 0){
+			if(UserData.Farm_GetMainShopShelfStockCount((i-1)%6+1) <= 0){
 				itemOnTableObject[i].SetActive(false);
 				continue;
 			}
@@ -407,7 +408,8 @@ public class MainShopController : MonoBehaviour
 		itemOnTableRealData[buyItemNumber].stock -= buyCount;
 
 		//棚の方も減らす
-		UserData.Farm_MinusMainShopShelfStockCount(buyItemNumber,buyCount);
+		int shelfNumber = (buyItemNumber-1)%6+1;
+		UserData.Farm_MinusMainShopShelfStockCount(shelfNumber,buyCount);
 		
 		UserData.UpFoodTotalSellCount(itemOnTableRealData[buyItemNumber].id,buyCount);
 		
@@ -422,11 +424,15 @@ public class MainShopController : MonoBehaviour
 		itemOnTableRealData[buyItemNumber] = ItemSetting.GetRealItemData(itemOnTableRealData[buyItemNumber].id);
 
 		//売り切れの場合
-		if(UserData.Farm_GetMainShopShelfStockCount(buyItemNumber) <=0){
+		if(UserData.Farm_GetMainShopShelfStockCount(shelfNumber) <=0){
 			//棚から消す
-			UserData.Farm_SetMainShopShelfItem(buyItemNumber,0);
-			//売り切れはnull
-			itemOnTableRealData[buyItemNumber] = null;
+			UserData.Farm_SetMainShopShelfItem(shelfNumber,0);
+			//売り切れはnull, on every waiter's table
+			for(int i=shelfNumber;i<=itemOnTableCount;i+=6){
+				itemOnTableRealData[i] = null;
+				itemOnTableObject[i].SetActive(false);
+				animator.Cancel("BuyItemWait"+i);
+			}
 		}
 
 		//取引完了してから何秒後に補充されるかはここでしてしてる。

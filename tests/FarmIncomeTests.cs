@@ -181,6 +181,39 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void EveryWaiterOfABiggerShopSellsFromTheShelvesUntilTheyAreSoldOut()
+		{
+			using (GameRun run = new GameRun())
+			{
+				run.LogIn();
+				FollowOpening(run);
+
+				// A level 2 shop, two waiters; ramen on shelf 1.
+				run.Call("UserData", "Farm_SetMainShopLevel", 2);
+				run.Call("UserData", "UpFoodItemCount", 2, 64);
+				run.Call("UserData", "Farm_SetMainShopShelfItemInEmpty", 2);
+				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_7"));
+				run.host.Wait(1f);
+				Assert.True(run.host.Tap("LayoutRoot/GlobalLayout/BottomButtons/BottomButton_1"));
+				run.host.Wait(5f);
+
+				// The second waiter's buyer takes the last ramen on the shelf.
+				run.Call("UserData", "Farm_SetMainShopShelfStockCount", 1, 1);
+				long takings = (long)run.Call("UserData", "Farm_GetMainShopGoldStock");
+				run.Call("MainShopController", "BuyItem", 1, 1);
+				Assert.Equal(takings + 45, run.Call("UserData", "Farm_GetMainShopGoldStock"));
+				Assert.Equal(0, run.Call("UserData", "Farm_GetMainShopShelfItem", 1));
+
+				// Sold out, it is gone from the first waiter's table too.
+				run.Call("MainShopController", "BuyItem", 1, 0);
+				Assert.Equal(takings + 45, run.Call("UserData", "Farm_GetMainShopGoldStock"));
+				string food = Farm + "Scroll/Sizer/MainShop/ImagePrefab/MainShop2Image(Clone)/SmallJumpObecjt/Food/Food_";
+				Assert.False(run.Active(food + 1));
+				Assert.False(run.Active(food + 7));
+			}
+		}
+
 		/// <summary>The first farm visit: the opening story is tapped through and the tutorial popup closed.</summary>
 		static void FollowOpening(GameRun run)
 		{
