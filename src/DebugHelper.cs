@@ -162,6 +162,10 @@ public class DebugHelper {
 					// Beating a boss moves to the next stage's first enemy and reloads stage data,
 					// so the clear bonus comes from the stage just beaten.
 					playingStageNumber++;
+					// Past the last stage it stays on the last one, as BattleManager.BossDead does.
+					if (!StageSetting.IsExistStage (playingStageNumber)) {
+						playingStageNumber = StageSetting.GetTotalStageCount ();
+					}
 					playingEnemyNumber = 1;
 					realStageData = StageSetting.GetRealStageData (playingStageNumber);
 				} else {
@@ -191,8 +195,10 @@ public class DebugHelper {
 			}
 
 			// Caps one call at about 5000 kills, so a zero-HP enemy or a huge damage pool cannot
-			// keep the loop running forever.
+			// keep the loop running forever; the stage and enemy reached are kept.
 			if (animCount > 5000) {
+				UserData.SetPlayingStageNumber (playingStageNumber);
+				UserData.SetPlayingEnemyNumber (playingEnemyNumber);
 				break;
 			}
 
@@ -542,6 +548,7 @@ public class DebugHelper {
 						enemyMaxHp = RaidBoss.subStageSetting [playingRaidBossStageNumber] [playingRaidBossSubStageNumber].enemyHp;
 						enemyHp = enemyMaxHp;
 						getPointThisBattle = RaidBoss.subStageSetting [playingRaidBossStageNumber] [playingRaidBossSubStageNumber].getPointCount;
+						getFoodThisBattle = RaidBoss.subStageSetting [playingRaidBossStageNumber] [playingRaidBossSubStageNumber].getItemCount;
 					}
 				} else {
 					UnityEngine.Debug.Log ("■■■ 持ちこしダメージ " + (totalDamage_temp + enemyHp));

@@ -180,5 +180,20 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void DebugOneTurnThatBeatsTheLastStagesBossStaysOnTheLastStage()
+		{
+			using (GameRun run = new GameRun(debug: true))
+			{
+				run.LogIn();
+				run.Call("UserData", "SetPlayingStageNumber", 6);
+				run.Call("UserData", "SetPlayingEnemyNumber", 0);
+				Assert.True(run.host.Tap("LayoutRoot/Layout_Farm/FrontUI/Debug/1Turn"));
+				run.host.Wait(5f);
+				Assert.True((bool)run.Call("UserData", "IsClearStage", 6));
+				Assert.Equal(6, run.Call("UserData", "GetPlayingStageNumber"));
+				Assert.NotEqual(0, run.Call("UserData", "GetPlayingEnemyNumber"));
+			}
+		}
 	}
 }
