@@ -740,20 +740,20 @@ public class Layout_Farm : L2_LayoutController
 
 		// Any earlier scroll animation is cancelled so two moves don't fight over the position.
 		TaskCancel("ScrollMoveX");
-		TaskCancel("ScrollMoveY");
+		TaskCancel("ScrollMoveX2");
 
 		Vector3 baseVector = Find("Scroll").transform.localPosition;
 		float resetBase = baseVector.x - targetPosition.x;
 		float goBase = targetPosition.x;
-		AddAnimationTask("ScrollMoveX", 1f, 0f, 0f, resetBase, goBase, Easing.Linear, null, null, (float resultBase) => {
+		AddAnimationTask("ScrollMoveX", moveTime, 0f, 0f, resetBase, goBase, Easing.Linear, null, null, (float resultBase) => {
 			Find("Scroll").transform.localPosition = new Vector3(0 - resultBase, Find("Scroll").transform.localPosition.y, 0);
 		}, null);
 
 		goBase = Find("Scroll").GetComponent<UIPanel>().clipOffset.x - targetPosition.x;
 		resetBase = targetPosition.x;
-		AddAnimationTask("ScrollMoveX2", 1f, 0f, 0f, goBase, resetBase, Easing.Linear, null, null, (float resultBase) => {
+		AddAnimationTask("ScrollMoveX2", moveTime, 0f, 0f, goBase, resetBase, Easing.Linear, null, null, (float resultBase) => {
 			Find("Scroll").GetComponent<UIPanel>().clipOffset = new Vector3(resultBase, Find("Scroll").GetComponent<UIPanel>().clipOffset.y, 0);
-		}, null);
+		}, finishAction);
 		
 	}
 	
