@@ -157,14 +157,15 @@ public class MainShopController : MonoBehaviour
 		
 		// Every waiter's table shows the six shelves: slot i holds shelf (i-1)%6+1.
 		for(int i=1;i<=itemOnTableCount;i++){
-			int id = UserData.Farm_GetMainShopShelfItem((i-1)%6+1);
+			int shelfNumber = (i-1)%6+1;
+			int id = UserData.Farm_GetMainShopShelfItem(shelfNumber);
 			
 			if(id==0){
 				itemOnTableObject[i].SetActive(false);
 				continue;
 			}
 		
-			if(UserData.Farm_GetMainShopShelfStockCount((i-1)%6+1) <= 0){
+			if(UserData.Farm_GetMainShopShelfStockCount(shelfNumber) <= 0){
 				itemOnTableObject[i].SetActive(false);
 				continue;
 			}
